@@ -1,0 +1,22 @@
+using System;
+
+namespace FenbeRex.Gps
+{
+	public sealed class ErrorEventArgs : EventArgs
+	{
+		public ErrorEventArgs(ApplicationException exception)
+		{
+			oException = exception;
+		}
+
+		public ApplicationException Exception
+		{
+			get
+			{
+				return oException;
+			}
+		}
+
+		private ApplicationException oException;
+	}
+}
