@@ -1,0 +1,14 @@
+using Selmerix.DiveAssistant.PocketPC;
+using Xunit;
+
+namespace Tests.DiveAssistant
+{
+	public class SyncResultTests
+	{
+		[Fact]
+		public void PlaceholderUntilTheProgramBuilds()
+		{
+			Assert.NotNull(new SyncResult());
+		}
+	}
+}
