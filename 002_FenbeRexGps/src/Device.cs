@@ -3,7 +3,6 @@
 using System;
 using System.Text;
 using System.IO;
-using FenbeRex.Tracing;
 using System.Threading;
 using System.Resources;
 using System.Reflection;
@@ -213,6 +212,7 @@ namespace FenbeRex.Gps
 
 			SerialPort.DataReceived += SerialPort_DataReceived;
 			SerialPort.Connecting += SerialPort_Connecting;
+			SerialPort.Connected += SerialPort_Connected;
 			SerialPort.Disconnected += SerialPort_Disconnected;
 			SerialPort.Disconnecting += SerialPort_Disconnecting;
 
