@@ -1,0 +1,57 @@
+using System;
+using FenbeRex.Gps;
+
+namespace GpsExample
+{
+	/// <summary>
+	/// Starts a receiver on the port given on the command line (e.g. COM3 or COM3,4800,8,N,1), or detects
+	/// the port when none is given, and prints each update the receiver raises until Enter is pressed.
+	/// </summary>
+	internal class Program
+	{
+		private static int Main(string[] args)
+		{
+			Receiver receiver = new Receiver();
+			if (args.Length > 0)
+				receiver.Device.Settings = DeviceSettings.Parse(args[0]);
+
+			receiver.PositionReceived += (s, e) => Console.WriteLine("Position:      " + e.Position);
+			receiver.UtmPositionReceived += (s, e) => Console.WriteLine("UTM position:  " + e.UtmPosition);
+			receiver.SpeedChanged += (s, e) => Console.WriteLine("Speed:         " + e.Speed);
+			receiver.BearingChanged += (s, e) => Console.WriteLine("Bearing:       " + e.Azimuth);
+			receiver.AltitudeChanged += (s, e) => Console.WriteLine("Altitude:      " + e.Distance);
+			receiver.FixObtained += (s, e) => Console.WriteLine("Fix obtained");
+			receiver.FixLost += (s, e) => Console.WriteLine("Fix lost");
+			receiver.FixQualityChanged += (s, e) => Console.WriteLine("Fix quality:   " + e.FixQuality);
+			receiver.FixMethodChanged += (s, e) => Console.WriteLine("Fix method:    " + e.FixMethod);
+			receiver.Satellites.TrackedCountChanged += (s, e) => Console.WriteLine("Satellites:    " + receiver.Satellites.TrackedCount + " tracked");
+			receiver.Satellites.FixedCountChanged += (s, e) => Console.WriteLine("Satellites:    " + receiver.Satellites.FixedCount + " in the fix");
+			receiver.SatelliteSignalToNoiseRatioChanged += (s, e) => Console.WriteLine("Satellite " + e.Satellite.PseudoRandomCode + ":  signal " + e.Satellite.SignalToNoiseRatio + " (" + e.Satellite.SignalToNoiseRatio.Rating + ")");
+			receiver.HorizontalDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("HDOP:          " + e.DilutionOfPrecision);
+			receiver.VerticalDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("VDOP:          " + e.DilutionOfPrecision);
+			receiver.MeanDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("PDOP:          " + e.DilutionOfPrecision);
+			receiver.DifferentialGps.DifferentialFixObtained += (s, e) => Console.WriteLine("Differential:  active, station " + e.DifferentialGps.StationId);
+			receiver.DifferentialGps.DifferentialFixLost += (s, e) => Console.WriteLine("Differential:  inactive");
+			receiver.DestinationWaypointChanged += (s, e) => Console.WriteLine("Destination:   " + e.Waypoint.Name + ", " + e.Waypoint.CurrentDistance + " away");
+			receiver.CrossTrackErrorChanged += (s, e) => Console.WriteLine("Cross-track:   " + e.CrossTrackError.Distance);
+			receiver.DestinationWaypointArrivalAlarm += (s, e) => Console.WriteLine("Arrived at " + e.Waypoint.Name);
+			receiver.ErrorOccurred += (s, e) => Console.WriteLine("Error:         " + e.Exception.Message);
+			receiver.ParsingErrorOccurred += (s, e) => Console.WriteLine("Parsing error: " + e.ParsingException.Message);
+
+			try
+			{
+				receiver.Start();
+			}
+			catch (GpsException ex)
+			{
+				Console.WriteLine(ex.Message);
+				receiver.Dispose();
+				return 1;
+			}
+			Console.WriteLine("Receiving from " + receiver.Device.CurrentComPort + " at " + (int)receiver.Device.CurrentBaudRate + " baud.  Press Enter to stop.");
+			Console.ReadLine();
+			receiver.Dispose();
+			return 0;
+		}
+	}
+}
