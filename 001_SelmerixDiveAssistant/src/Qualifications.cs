@@ -9,7 +9,7 @@ namespace Selmerix.DiveAssistant
 	/// Qualifications class.
 	/// </summary>
 
-	public class Qualifications: LoadableObjectList
+	public class Qualifications: TablesLoadableObjectList
 
 	{
 		/// <summary>

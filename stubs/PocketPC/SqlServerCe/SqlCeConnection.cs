@@ -1,0 +1,38 @@
+// Stand-in for System.Data.SqlServerCe.SqlCeConnection (SQL Server CE, not available off the device):
+// an open connection to a database file, handed to SQLite through Mono.Data.Sqlite.
+using System;
+using Mono.Data.Sqlite;
+
+namespace System.Data.SqlServerCe
+{
+	/// <summary>
+	/// A connection to one database file ("Data Source=file").
+	/// </summary>
+	public class SqlCeConnection : IDisposable
+	{
+		internal SqliteConnection mConnection;
+
+		public SqlCeConnection(string connectionString)
+		{
+			mConnection = new SqliteConnection(connectionString);
+		}
+
+		/// <summary>
+		/// Opens the database, creating the file if it does not exist.
+		/// </summary>
+		public void Open()
+		{
+			mConnection.Open();
+		}
+
+		public void Close()
+		{
+			mConnection.Close();
+		}
+
+		public void Dispose()
+		{
+			mConnection.Dispose();
+		}
+	}
+}
