@@ -1,4 +1,6 @@
 using System;
+using System.Data.SqlServerCe;
+using Selmerix.DiveTables.PocketPC;
 
 namespace Selmerix.DiveAssistant
 {
@@ -28,6 +30,54 @@ namespace Selmerix.DiveAssistant
 		{
 			Construct (aDiverID);
 		}	
+
+		protected override void Construct(int anID)
+		{
+			base.Construct(anID);
+			mDiverId = anID;
+		}
+
+		/// <summary>
+		/// Loads the diver's card; a diver without one gets a new card, inserted on save.
+		/// </summary>
+		protected override void doLoad()
+		{
+			SqlCeDataReader reader = PPCTableConnection.RunQuery("SELECT BloodType, Allergies, Condition, ContactName, ContactPhone, InsuranceCompany, InsurancePolicy, InsurancePhone, InsuranceContact, InsuranceAddress, InsuranceStart, InsuranceEnd, InsuranceEmail, LastUpdated FROM Emergency WHERE ID=@p0", ID);
+			try
+			{
+				isNewObject = !reader.Read();
+				if (!isNewObject)
+				{
+					mBloodType = PPCTableConnection.getString(reader, 0);
+					mAllergies = PPCTableConnection.getString(reader, 1);
+					mCondition = PPCTableConnection.getString(reader, 2);
+					mContactName = PPCTableConnection.getString(reader, 3);
+					mContactPhone = PPCTableConnection.getString(reader, 4);
+					mInsuranceCompany = PPCTableConnection.getString(reader, 5);
+					mInsurancePolicy = PPCTableConnection.getString(reader, 6);
+					mInsurancePhone = PPCTableConnection.getString(reader, 7);
+					mInsuranceContact = PPCTableConnection.getString(reader, 8);
+					mInsuranceAddress = PPCTableConnection.getString(reader, 9);
+					mInsuranceStart = PPCTableConnection.getDateTime(reader, 10);
+					mInsuranceEnd = PPCTableConnection.getDateTime(reader, 11);
+					mInsuranceEmail = PPCTableConnection.getString(reader, 12);
+					mLastUpdated = PPCTableConnection.getDateTime(reader, 13);
+				}
+			}
+			finally
+			{
+				reader.Close();
+			}
+		}
+
+		protected override void doSave()
+		{
+			string sql = isNewObject
+				? "INSERT INTO Emergency (BloodType, Allergies, Condition, ContactName, ContactPhone, InsuranceCompany, InsurancePolicy, InsurancePhone, InsuranceContact, InsuranceAddress, InsuranceStart, InsuranceEnd, InsuranceEmail, LastUpdated, ID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14)"
+				: "UPDATE Emergency SET BloodType=@p0, Allergies=@p1, Condition=@p2, ContactName=@p3, ContactPhone=@p4, InsuranceCompany=@p5, InsurancePolicy=@p6, InsurancePhone=@p7, InsuranceContact=@p8, InsuranceAddress=@p9, InsuranceStart=@p10, InsuranceEnd=@p11, InsuranceEmail=@p12, LastUpdated=@p13 WHERE ID=@p14";
+			PPCTableConnection.Execute(sql, mBloodType, mAllergies, mCondition, mContactName, mContactPhone, mInsuranceCompany, mInsurancePolicy,
+				mInsurancePhone, mInsuranceContact, mInsuranceAddress, mInsuranceStart, mInsuranceEnd, mInsuranceEmail, mLastUpdated, ID);
+		}
 
 		public int DiverId
 		{

@@ -4,6 +4,7 @@ using System;
 
 
 using System.Data.SqlServerCe;
+using Selmerix.DiveTables.PocketPC;
 
 
 
@@ -57,6 +58,10 @@ namespace Selmerix.DiveAssistant
 		///  Last Updated data.
 		/// </summary>
 		protected DateTime mLastUpdated;
+		/// <summary>
+		/// Diver holding the qualification.
+		/// </summary>
+		protected int mDiverId;
 
 
 
@@ -81,6 +86,29 @@ namespace Selmerix.DiveAssistant
 		protected override void doLoad() 
 		{
 			base.doLoad();
+			SqlCeDataReader reader = PPCTableConnection.RunQuery("SELECT DiverId, QualificationId, Organisation, QualificationName, QualificationDate, QualificationNo, Instructor, DiveCentre, Comments, ExpiryDate, Expires, LastUpdated FROM Qualification WHERE ID=@p0", ID);
+			try
+			{
+				if (reader.Read())
+				{
+					mDiverId = PPCTableConnection.getInt(reader, 0);
+					mQualificationId = PPCTableConnection.getInt(reader, 1);
+					mOrganisation = PPCTableConnection.getString(reader, 2);
+					mQualification = PPCTableConnection.getString(reader, 3);
+					dQualificationDate = PPCTableConnection.getDateTime(reader, 4);
+					mQualificationNo = PPCTableConnection.getString(reader, 5);
+					mInstructor = PPCTableConnection.getString(reader, 6);
+					m_DiveCentre = PPCTableConnection.getString(reader, 7);
+					m_Comments = PPCTableConnection.getString(reader, 8);
+					m_ExpiryDate = PPCTableConnection.getDateTime(reader, 9);
+					m_Expires = PPCTableConnection.getBool(reader, 10);
+					mLastUpdated = PPCTableConnection.getDateTime(reader, 11);
+				}
+			}
+			finally
+			{
+				reader.Close();
+			}
 		}
 
 
@@ -105,13 +133,32 @@ namespace Selmerix.DiveAssistant
 
 		private void UpdateQualification() 
 		{
-			
+			PPCTableConnection.Execute("UPDATE Qualification SET DiverId=@p0, QualificationId=@p1, Organisation=@p2, QualificationName=@p3, QualificationDate=@p4, QualificationNo=@p5, Instructor=@p6, DiveCentre=@p7, Comments=@p8, ExpiryDate=@p9, Expires=@p10, LastUpdated=@p11 WHERE ID=@p12",
+				mDiverId, mQualificationId, mOrganisation, mQualification, dQualificationDate, mQualificationNo, mInstructor, m_DiveCentre, m_Comments, m_ExpiryDate, m_Expires, mLastUpdated, ID);
 		}
 
 
 
 		private void InsertQualification() 
 		{
+			PPCTableConnection.Execute("INSERT INTO Qualification (DiverId, QualificationId, Organisation, QualificationName, QualificationDate, QualificationNo, Instructor, DiveCentre, Comments, ExpiryDate, Expires, LastUpdated, ID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)",
+				mDiverId, mQualificationId, mOrganisation, mQualification, dQualificationDate, mQualificationNo, mInstructor, m_DiveCentre, m_Comments, m_ExpiryDate, m_Expires, mLastUpdated, ID);
+		}
+
+
+
+		public int DiverId
+		{
+			get
+			{
+				EnsureLoaded();
+				return mDiverId;
+			}
+			set
+			{
+				isDirty = true;
+				mDiverId = value;
+			}
 		}
 
 

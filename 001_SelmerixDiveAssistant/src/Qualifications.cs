@@ -32,6 +32,33 @@ namespace Selmerix.DiveAssistant
 
 
 
+		protected override void Construct(int anID)
+		{
+			base.Construct(anID);
+			TableName = "Qualification";
+			IdColumnName = "ID";
+			OrderByColumnName = "QualificationDate";
+			restricted = true;
+			RestrictionColumnName = "DiverId";
+			RestrictionValue = anID;
+		}
+
+
+
+		protected override LoadableObject CreateNewObject(int anId)
+		{
+			return new Qualification(anId);
+		}
+
+
+
+		public static int getNextId()
+		{
+			return Selmerix.DiveTables.PocketPC.PPCTableConnection.getNextId("Qualification");
+		}
+
+
+
 		public Qualification getQualification(int i) 
 		{
 			EnsureLoaded();

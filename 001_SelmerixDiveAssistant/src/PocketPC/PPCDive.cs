@@ -150,6 +150,10 @@ namespace Selmerix.DiveAssistant.PocketPC
 				EnsureLoaded();
 				return mIsSaved;
 			}
+			set
+			{
+				mIsSaved = value;
+			}
 		}
 
 		#endregion

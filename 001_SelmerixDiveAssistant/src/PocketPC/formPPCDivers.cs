@@ -287,11 +287,6 @@ namespace Selmerix.DiveAssistant.PocketPC
 					SetAsCurrent(newDiver.ID);
 				else
 					LoadDiversList();
-
-				System.Windows.Forms.ListViewItem lLVItem = new System.Windows.Forms.ListViewItem(newDiver.ID.ToString());
-				lLVItem.SubItems.Add(newDiver.DiverName);
-
-				listViewDivers.Items.Add(lLVItem);
 			}
 			catch(Exception ex)    
 			{
