@@ -57,7 +57,7 @@ namespace Selmerix.DiveAssistant.PocketPC
     {
       
       buttonLocations = new Selmerix.Components.ImageButton();
-      buttonLocations.Image = new Bitmap(formMain.App.Path + "images\\location.gif");
+      buttonLocations.Image = new Bitmap(formMain.App.Path + "images/location.gif");
       buttonLocations.Location = new System.Drawing.Point(194, 24);
       buttonLocations.Size = new System.Drawing.Size(20, 20);
       buttonLocations.Click += new System.EventHandler(this.buttonLocations_Click);

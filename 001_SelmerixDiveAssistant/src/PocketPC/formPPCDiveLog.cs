@@ -310,12 +310,14 @@ namespace Selmerix.DiveAssistant.PocketPC
             this.radioButtonShowRange.Location = new System.Drawing.Point(24, 24);
             this.radioButtonShowRange.Size = new System.Drawing.Size(88, 16);
             this.radioButtonShowRange.Text = "Show Range";
+            this.radioButtonShowRange.CheckedChanged += new System.EventHandler(this.radioButtonShowRange_CheckedChanged);
             // 
             // radioButtonShowAll
             // 
             this.radioButtonShowAll.Location = new System.Drawing.Point(24, 8);
             this.radioButtonShowAll.Size = new System.Drawing.Size(88, 16);
             this.radioButtonShowAll.Text = "Show All";
+            this.radioButtonShowAll.CheckedChanged += new System.EventHandler(this.radioButtonShowAll_CheckedChanged);
             // 
             // listViewDives
             // 
