@@ -2,6 +2,7 @@
 // It prints the terminal's path on its first line and then speaks NMEA 0183, the Garmin simple text protocol
 // or the Garmin binary protocol, everything computed from its simulated course. See README.md.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Threading;
@@ -81,6 +82,12 @@ namespace GpsDevice
 			Console.Out.Flush();
 			Log(mode.Substring(2) + " device on " + terminal.SlavePath);
 
+			GarminBinaryDevice device = null;
+			if (mode == "--garmin-binary")
+			{
+				device = new GarminBinaryDevice(terminal, receiver, waypointFile != null ? DeviceWaypoint.Load(waypointFile) : new List<DeviceWaypoint>());
+			}
+
 			// what the library writes is read all along (and dropped unless the device understands it)
 			Thread reader = new Thread(() =>
 			{
@@ -88,7 +95,11 @@ namespace GpsDevice
 				while (true)
 				{
 					int count = terminal.Read(buffer);
-					if (count > 0)
+					if (device != null)
+					{
+						device.Receive(buffer, count);
+					}
+					else if (count > 0)
 					{
 						Log("received " + count + " byte(s), ignored");
 					}
@@ -111,8 +122,16 @@ namespace GpsDevice
 				{
 					return 0;
 				}
-				receiver.Advance(tick);
+				lock (receiver)
+				{
+					receiver.Advance(tick);
+				}
 				terminal.DropUnread(written[0] + written[1]);
+				if (device != null)
+				{
+					written[tick.Second % 2] = device.Tick();
+					continue;
+				}
 				string text = mode == "--garmin-text" ? GarminTextSentence.Build(receiver) : NmeaSentences.Build(receiver);
 				byte[] data = Encoding.ASCII.GetBytes(text);
 				terminal.Write(data);

@@ -107,7 +107,7 @@ namespace GpsDevice
 		public void DropUnread(int lastWritten)
 		{
 			int pending;
-			if (ioctl(mSlave, FIONREAD, out pending) == 0 && pending > 0 && pending >= lastWritten)
+			if (lastWritten > 0 && ioctl(mSlave, FIONREAD, out pending) == 0 && pending >= lastWritten)
 			{
 				tcflush(mSlave, TCIFLUSH);
 			}
