@@ -829,14 +829,6 @@ namespace FenbeRex.Gps
                 if (format == "G")
                     format = "ZZZ EEEEEE.EEE NNNNNN.NNN";
 
-                indexBegin = format.IndexOf("Z");
-                if (indexBegin > -1)
-                {
-                    indexEnd = format.LastIndexOf("Z");
-                    formatToReplace = format.Substring(indexBegin, (indexEnd - indexBegin) + 1);
-                    format = format.Replace(formatToReplace, this.Zone);
-                }
-
                 indexBegin = format.IndexOf("E");
                 if (indexBegin > -1)
                 {
@@ -853,6 +845,14 @@ namespace FenbeRex.Gps
                     formatToReplace = format.Substring(indexBegin, (indexEnd - indexBegin) + 1);
                     formatToApply = formatToReplace.Replace("N", "0");
                     format = format.Replace(formatToReplace, this.Northing.ToMeters().Value.ToString(formatToApply, dataCulture));
+                }
+
+                indexBegin = format.IndexOf("Z");
+                if (indexBegin > -1)
+                {
+                    indexEnd = format.LastIndexOf("Z");
+                    formatToReplace = format.Substring(indexBegin, (indexEnd - indexBegin) + 1);
+                    format = format.Replace(formatToReplace, this.Zone);
                 }
 
                 return format;
