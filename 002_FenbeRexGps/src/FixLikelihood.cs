@@ -5,13 +5,5 @@ namespace FenbeRex.Gps
 	/// </summary>
 	public enum FixLikelihood
 	{
-		/// <summary>Unknown.</summary>
-		Unknown,
-		/// <summary>Unlikely.</summary>
-		Unlikely,
-		/// <summary>Moderate.</summary>
-		Moderate,
-		/// <summary>Likely.</summary>
-		Likely
 	}
 }

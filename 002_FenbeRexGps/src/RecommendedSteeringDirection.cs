@@ -6,10 +6,6 @@ namespace FenbeRex.Gps
 	public enum RecommendedSteeringDirection
 	{
 		/// <summary>None.</summary>
-		None,
-		/// <summary>Left.</summary>
-		Left,
-		/// <summary>Right.</summary>
-		Right
+		None
 	}
 }
