@@ -29,6 +29,9 @@ namespace GpsDevice
 			int seconds = -1;
 			string destination = null;
 			string waypointFile = null;
+			double destinationLatitude = 0, destinationLongitude = 0;
+			string destinationName = null;
+			List<DeviceWaypoint> waypoints = new List<DeviceWaypoint>();
 			try
 			{
 				for (int i = 0; i < args.Length; i++)
@@ -57,6 +60,17 @@ namespace GpsDevice
 							return args[i] == "--help" ? 0 : 2;
 					}
 				}
+				if (destination != null)
+				{
+					string[] parts = destination.Split(',');
+					destinationLatitude = double.Parse(parts[0], invariant);
+					destinationLongitude = double.Parse(parts[1], invariant);
+					destinationName = parts.Length > 2 ? parts[2] : "DEST";
+				}
+				if (waypointFile != null)
+				{
+					waypoints = DeviceWaypoint.Load(waypointFile);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -73,8 +87,7 @@ namespace GpsDevice
 			receiver.StationId = station;
 			if (destination != null)
 			{
-				string[] parts = destination.Split(',');
-				receiver.SetDestination(double.Parse(parts[0], invariant), double.Parse(parts[1], invariant), parts.Length > 2 ? parts[2] : "DEST");
+				receiver.SetDestination(destinationLatitude, destinationLongitude, destinationName);
 			}
 
 			PseudoTerminal terminal = new PseudoTerminal();
@@ -85,7 +98,7 @@ namespace GpsDevice
 			GarminBinaryDevice device = null;
 			if (mode == "--garmin-binary")
 			{
-				device = new GarminBinaryDevice(terminal, receiver, waypointFile != null ? DeviceWaypoint.Load(waypointFile) : new List<DeviceWaypoint>());
+				device = new GarminBinaryDevice(terminal, receiver, waypoints);
 			}
 
 			// what the library writes is read all along (and dropped unless the device understands it)
@@ -118,7 +131,7 @@ namespace GpsDevice
 				{
 					Thread.Sleep(wait);
 				}
-				if (tick > end)
+				if (tick >= end)
 				{
 					return 0;
 				}
