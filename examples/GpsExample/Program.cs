@@ -5,7 +5,8 @@ namespace GpsExample
 {
 	/// <summary>
 	/// Starts a receiver on the port given on the command line (e.g. COM3 or COM3,4800,8,N,1), or detects
-	/// the port when none is given, and prints each update the receiver raises until Enter is pressed.
+	/// the port when none is given, and prints each update the receiver raises until Enter is pressed (or, with
+	/// no console input, until it is killed).
 	/// </summary>
 	internal class Program
 	{
@@ -30,7 +31,8 @@ namespace GpsExample
 			receiver.HorizontalDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("HDOP:          " + e.DilutionOfPrecision);
 			receiver.VerticalDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("VDOP:          " + e.DilutionOfPrecision);
 			receiver.MeanDilutionOfPrecisionChanged += (s, e) => Console.WriteLine("PDOP:          " + e.DilutionOfPrecision);
-			receiver.DifferentialGps.DifferentialFixObtained += (s, e) => Console.WriteLine("Differential:  active, station " + e.DifferentialGps.StationId);
+			receiver.DifferentialGps.DifferentialFixObtained += (s, e) => Console.WriteLine("Differential:  active");
+			receiver.DifferentialGps.StationIDChanged += (s, e) => Console.WriteLine("Differential:  station " + e.DifferentialGps.StationId);
 			receiver.DifferentialGps.DifferentialFixLost += (s, e) => Console.WriteLine("Differential:  inactive");
 			receiver.DestinationWaypointChanged += (s, e) => Console.WriteLine("Destination:   " + e.Waypoint.Name + ", " + e.Waypoint.CurrentDistance + " away");
 			receiver.CrossTrackErrorChanged += (s, e) => Console.WriteLine("Cross-track:   " + e.CrossTrackError.Distance);
@@ -49,7 +51,8 @@ namespace GpsExample
 				return 1;
 			}
 			Console.WriteLine("Receiving from " + receiver.Device.CurrentComPort + " at " + (int)receiver.Device.CurrentBaudRate + " baud.  Press Enter to stop.");
-			Console.ReadLine();
+			if (Console.ReadLine() == null)
+				System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);	// no console: run until killed
 			receiver.Dispose();
 			return 0;
 		}
