@@ -94,6 +94,9 @@ namespace FenbeRex.Gps {
                 try {
                     this.WaitForResponseThread = new System.Threading.Thread(this.MonitorWaitForResponse);
                     this.WaitForResponseThread.Start();
+                    if (!this.WaitForResponseThread.Join(millisecondsTimeout)) {
+                        this.IsWaitingForResponse = false;
+                    }
                 }
                 catch (Exception ex) {
                     throw new GpsException(@"Error while starting a thread which waits for a response from a Garmin® device.", ex);
@@ -535,10 +538,10 @@ namespace FenbeRex.Gps {
                     ackPacket[0] = DLE;
                     switch (this.Receiver.Device.LinkProtocolType) {
                         case LinkProtocolType.GarminL001:
-                            ackPacket[1] = 0x0c;
+                            ackPacket[1] = ACK;
                             break;
                         case LinkProtocolType.GarminL002:
-                            ackPacket[1] = 0x0c;
+                            ackPacket[1] = ACK;
                             break;
                     }
                     ackPacket[2] = 2;
@@ -952,6 +955,15 @@ namespace FenbeRex.Gps {
 
                 CommandAcknowledge(GarminRecordType.TransferDeviceProtocols);
                 this.Receiver.Device.SetIsIdentified(true);
+
+                // Ask once for the date, time and position, then for position, velocity and time data every second
+                if (this.Receiver.Device.DeviceCommandProtocol == DeviceCommandProtocol.GarminA010) {
+                    Send(GarminCommandType.TransferDateTime);
+                    Send(GarminCommandType.TransferPosition);
+                    if (this.Receiver.Device.SupportsPositionVelocityTime) {
+                        Send(GarminCommandType.StartPositionVelocityTimeData);
+                    }
+                }
                 try {
                     if (this.SentenceReceived != null) {
                         this.SentenceReceived(this, new SentenceEventArgs("(Garmin binary GPS device protocol information)", SentenceType.Recognized));
@@ -2010,8 +2022,8 @@ namespace FenbeRex.Gps {
 
         private Position ParsePositionDouble(byte[] data, int startIndex) {
             try {
-                var latitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.Pow(2, 31)));
-                var longitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.Pow(2, 31)));
+                var latitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.PI));
+                var longitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.PI));
 
                 return new Position((Latitude)latitude, (Longitude)longitude);
             }

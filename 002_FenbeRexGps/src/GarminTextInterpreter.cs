@@ -286,7 +286,7 @@ namespace FenbeRex.Gps
 					pLastProcessedSentence = text.Substring(start, end - start);
 					ParseSentence(pLastProcessedSentence);
 
-					start = end + 2;
+					start = end + 1;
 					processed = start;
 				}
 			}

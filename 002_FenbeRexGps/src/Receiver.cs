@@ -118,6 +118,16 @@ namespace FenbeRex.Gps
 		public event ErrorEventHandler ErrorOccurred;
 		/// <summary>Occurs when data of the device was corrupt or could not be interpreted.</summary>
 		public event ParsingErrorEventHandler ParsingErrorOccurred;
+		/// <summary>Occurs when the date and time (UTC) have been received.</summary>
+		public event DateTimeEventHandler UtcDateTimeChanged;
+		/// <summary>Occurs when the vertical speed (climb positive) has been received.</summary>
+		public event SpeedEventHandler VerticalSpeedChanged;
+		/// <summary>Occurs when the first waypoint of a download from the device arrives.</summary>
+		public event EventHandler WaypointDownloadBegins;
+		/// <summary>Occurs when a waypoint has been downloaded into <see cref="Waypoints" />.</summary>
+		public event WaypointEventHandler WaypointDownloaded;
+		/// <summary>Occurs when the device has sent all its waypoints.</summary>
+		public event EventHandler WaypointDownloadEnds;
 
 		#endregion
 
@@ -194,6 +204,7 @@ namespace FenbeRex.Gps
 			pNmeaInterpreter.SentenceReceived += Interpreter_SentenceReceived;
 			pNmeaInterpreter.ErrorOccurred += Interpreter_ErrorOccurred;
 			pNmeaInterpreter.ParsingErrorOccurred += Interpreter_ParsingErrorOccurred;
+			pNmeaInterpreter.UtcDateTimeChanged += Interpreter_UtcDateTimeChanged;
 
 			pGarminTextInterpreter.PositionReceived += Interpreter_PositionReceived;
 			pGarminTextInterpreter.SpeedChanged += Interpreter_SpeedChanged;
@@ -201,6 +212,8 @@ namespace FenbeRex.Gps
 			pGarminTextInterpreter.AltitudeChanged += Interpreter_AltitudeChanged;
 			pGarminTextInterpreter.SentenceReceived += Interpreter_SentenceReceived;
 			pGarminTextInterpreter.ParsingErrorOccurred += Interpreter_ParsingErrorOccurred;
+			pGarminTextInterpreter.UtcDateTimeChanged += Interpreter_UtcDateTimeChanged;
+			pGarminTextInterpreter.VerticalSpeedChanged += Interpreter_VerticalSpeedChanged;
 
 			pGarminBinaryInterpreter.PositionReceived += Interpreter_PositionReceived;
 			pGarminBinaryInterpreter.FixObtained += Interpreter_FixObtained;
@@ -209,6 +222,10 @@ namespace FenbeRex.Gps
 			pGarminBinaryInterpreter.SentenceReceived += Interpreter_SentenceReceived;
 			pGarminBinaryInterpreter.ErrorOccurred += Interpreter_ErrorOccurred;
 			pGarminBinaryInterpreter.ParsingErrorOccurred += Interpreter_ParsingErrorOccurred;
+			pGarminBinaryInterpreter.UtcDateTimeChanged += Interpreter_UtcDateTimeChanged;
+			pGarminBinaryInterpreter.WaypointDownloadBegins += Interpreter_WaypointDownloadBegins;
+			pGarminBinaryInterpreter.WaypointDownloaded += Interpreter_WaypointDownloaded;
+			pGarminBinaryInterpreter.WaypointDownloadEnds += Interpreter_WaypointDownloadEnds;
 		}
 
 		/// <summary>
@@ -520,6 +537,36 @@ namespace FenbeRex.Gps
 		{
 			if (AltitudeChanged != null)
 				AltitudeChanged(this, e);
+		}
+
+		private void Interpreter_UtcDateTimeChanged(object sender, DateTimeEventArgs e)
+		{
+			if (UtcDateTimeChanged != null)
+				UtcDateTimeChanged(this, e);
+		}
+
+		private void Interpreter_VerticalSpeedChanged(object sender, SpeedEventArgs e)
+		{
+			if (VerticalSpeedChanged != null)
+				VerticalSpeedChanged(this, e);
+		}
+
+		private void Interpreter_WaypointDownloadBegins(object sender, EventArgs e)
+		{
+			if (WaypointDownloadBegins != null)
+				WaypointDownloadBegins(this, e);
+		}
+
+		private void Interpreter_WaypointDownloaded(object sender, WaypointEventArgs e)
+		{
+			if (WaypointDownloaded != null)
+				WaypointDownloaded(this, e);
+		}
+
+		private void Interpreter_WaypointDownloadEnds(object sender, EventArgs e)
+		{
+			if (WaypointDownloadEnds != null)
+				WaypointDownloadEnds(this, e);
 		}
 
 		private void Interpreter_FixObtained(object sender, EventArgs e)

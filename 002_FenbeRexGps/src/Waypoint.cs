@@ -19,13 +19,13 @@ namespace FenbeRex.Gps {
             private WaypointSymbol pSymbol;
             private Distance pAltitude;
             private Distance pDepth;
-            private string pState;
-            private string pCountry;
-            private string pDescription;
-            private string pFacility;
-            private string pCity;
-            private string pAddress;
-            private string pIntersectingRoad;
+            private string pState = "";
+            private string pCountry = "";
+            private string pDescription = "";
+            private string pFacility = "";
+            private string pCity = "";
+            private string pAddress = "";
+            private string pIntersectingRoad = "";
             private bool bIsUserWaypoint;
         #endregion
 
@@ -238,7 +238,7 @@ namespace FenbeRex.Gps {
             }
 
             internal byte[] GetWrappedPacket(byte[] waypointPacket) {
-                byte[] packet = new byte[1];
+                byte[] packet = null;
                 byte[] head = { Constants.DLE, Device.Receiver.GarminBinaryInterpreter.GetRecordType(GarminRecordType.Waypoint) };
                 byte[] tail = { Constants.DLE, Constants.ETX };
 
@@ -342,7 +342,7 @@ namespace FenbeRex.Gps {
             }
 
             private byte[] AddFloat(byte[] packet, double value) {
-                byte[] extension = System.BitConverter.GetBytes(value);                                // value
+                byte[] extension = System.BitConverter.GetBytes((float)value);                         // value
                 return AddBytes(packet, extension);                                                    // append value
             }
 
@@ -655,7 +655,7 @@ namespace FenbeRex.Gps {
         #region Garmin Waypoint and Protocol Serialization
 
             internal byte[] GetRecordsPacket(Device device, GarminRecordType recordType, byte recordCount) {
-                byte[] packet = new byte[1];
+                byte[] packet = null;
 
                 packet = AddByte(packet, Constants.DLE);
                 packet = AddByte(packet, device.Receiver.GarminBinaryInterpreter.GetRecordType(GarminRecordType.Records));
@@ -670,7 +670,7 @@ namespace FenbeRex.Gps {
             }
 
             internal byte[] GetTransferCompletePacket(Device device, GarminRecordType recordType) {
-                byte[] packet = new byte[1];
+                byte[] packet = null;
 
                 packet = AddByte(packet, Constants.DLE);
                 packet = AddByte(packet, device.Receiver.GarminBinaryInterpreter.GetRecordType(GarminRecordType.TransferComplete));

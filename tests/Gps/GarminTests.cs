@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FenbeRex.Gps;
+using Xunit;
+
+namespace Tests.Gps
+{
+	/// <summary>
+	/// A Receiver against the stand-in device in its Garmin binary and Garmin text modes, started with the
+	/// helpers of <see cref="ReceiverTests" /> (the device on COM3, the trial dialog continued as a user would).
+	/// </summary>
+	[Collection("Receiver")]
+	public class GarminTests : IDisposable
+	{
+		ReceiverTests mLine = new ReceiverTests();
+		string mWaypointFile;
+
+		public void Dispose()
+		{
+			mLine.Dispose();
+			if (mWaypointFile != null)
+				File.Delete(mWaypointFile);
+		}
+
+		// A Garmin binary device holding these waypoints ("ident,lat,lon,comment" lines), identified by the receiver.
+		Receiver StartGarmin(string options, params string[] waypoints)
+		{
+			mWaypointFile = Path.GetTempFileName();
+			File.WriteAllLines(mWaypointFile, waypoints);
+			mLine.StartDevice("--garmin-binary --waypoints \"" + mWaypointFile + "\" " + options);
+			Receiver receiver = mLine.StartReceiver("COM3");
+			ReceiverTests.WaitFor(() => receiver.Device.IsIdentified);
+			return receiver;
+		}
+
+		// Downloads the device's waypoints into receiver.Waypoints.
+		static void Download(Receiver receiver)
+		{
+			bool ended = false;
+			EventHandler onEnd = (s, e) => ended = true;
+			receiver.WaypointDownloadEnds += onEnd;
+			receiver.Waypoints.Refresh(true);
+			ReceiverTests.WaitFor(() => ended);
+			receiver.WaypointDownloadEnds -= onEnd;
+		}
+
+		[Fact]
+		public void IdentifiesTheDeviceAndItsCapabilities()
+		{
+			Receiver receiver = StartGarmin("");
+
+			Assert.Equal("eTrex Vista", receiver.Device.Name);
+			Assert.Equal(DeviceType.GarmineTrexVista, receiver.Device.Type);
+			Assert.Equal("2.41", receiver.Device.SoftwareVersion);
+			Assert.Equal(Manufacturer.Garmin, receiver.Device.Manufacturer);
+			Assert.True(receiver.Device.SupportsWaypoints && receiver.Device.SupportsPositionVelocityTime && receiver.Device.SupportsPowerOff);
+			Assert.False(receiver.Device.SupportsRoutes || receiver.Device.SupportsTracks || receiver.Device.SupportsAlmanac);
+			Assert.True(receiver.Device.SupportsWaypointColor && receiver.Device.SupportsWaypointAltitude, "D108 waypoints");
+		}
+
+		[Fact]
+		public void DownloadsTheWaypointsOfTheDevice()
+		{
+			Receiver receiver = StartGarmin("", "HOME,52.516300,13.377700,Brandenburg Gate", "DOCK,-33.856800,151.215300,Sydney");
+			int begins = 0;
+			List<Waypoint> downloaded = new List<Waypoint>();
+			receiver.WaypointDownloadBegins += (s, e) => begins++;
+			receiver.WaypointDownloaded += (s, e) => downloaded.Add(e.Waypoint);
+
+			Download(receiver);
+			Download(receiver);
+
+			Assert.Equal(2, begins);
+			Assert.Equal(4, downloaded.Count);
+			Assert.Equal(new[] { "HOME", "DOCK" }, receiver.Waypoints.Cast<Waypoint>().Select(w => w.Name));
+			Waypoint dock = receiver.Waypoints[1];
+			Assert.Equal(-33.8568, dock.Latitude.DecimalDegrees, 5);
+			Assert.Equal(151.2153, dock.Longitude.DecimalDegrees, 5);
+			Assert.Equal("Sydney", dock.Description);
+			Assert.False(dock.IsDirty);
+		}
+
+		[Fact]
+		public void UploadsAWaypoint()
+		{
+			Receiver receiver = StartGarmin("", "HOME,52.516300,13.377700,Brandenburg Gate");
+			Waypoint waypoint = new Waypoint(new Position(new Latitude(48.8584), new Longitude(2.2945)), "TOWER", "Eiffel");
+			waypoint.Device = receiver.Device;
+
+			waypoint.Save();
+			Download(receiver);
+
+			Waypoint tower = receiver.Waypoints.Cast<Waypoint>().Single(w => w.Name == "TOWER");
+			Assert.Equal(48.8584, tower.Latitude.DecimalDegrees, 5);
+			Assert.Equal(2.2945, tower.Longitude.DecimalDegrees, 5);
+			Assert.Equal("Eiffel", tower.Description);
+			Assert.Equal(2, receiver.Waypoints.Count);
+		}
+
+		[Fact]
+		public void StreamsPositionVelocityTimeData()
+		{
+			List<Position> positions = new List<Position>();
+			FixMethod method = FixMethod.NoFix;
+			mLine.StartDevice("--garmin-binary --lat 52.5 --lon 13.4 --speed 60 --course 90");
+			Receiver receiver = mLine.StartReceiver("COM3");
+			receiver.FixMethodChanged += (s, e) => method = e.FixMethod;
+			receiver.PositionReceived += (s, e) => { if (method == FixMethod.Fix3D) lock (positions) positions.Add(e.Position); };
+
+			ReceiverTests.WaitFor(() => positions.Count >= 3);
+
+			Assert.Equal(52.5, positions[0].Latitude.DecimalDegrees, 2);
+			Assert.Equal(13.4, positions[0].Longitude.DecimalDegrees, 2);
+			Assert.True(positions[2].Longitude.DecimalDegrees > positions[0].Longitude.DecimalDegrees, "the course is east");
+		}
+
+		[Fact]
+		public void RequestsThePositionAndTheDateAndTimeOnce()
+		{
+			Position position = null;
+			DateTime time = DateTime.MinValue;
+			bool isStreaming = false;
+			mLine.StartDevice("--garmin-binary --lat -33.8568 --lon 151.2153");
+			Receiver receiver = mLine.StartReceiver("COM3");
+			receiver.FixMethodChanged += (s, e) => isStreaming = true;
+			receiver.PositionReceived += (s, e) => { if (!isStreaming && position == null) position = e.Position; };
+			receiver.UtcDateTimeChanged += (s, e) => time = e.DateTime;
+
+			ReceiverTests.WaitFor(() => position != null && time != DateTime.MinValue);
+
+			Assert.Equal(-33.8568, position.Latitude.DecimalDegrees, 2);
+			Assert.Equal(151.2153, position.Longitude.DecimalDegrees, 2);
+			Assert.True(Math.Abs((DateTime.UtcNow - time).TotalSeconds) < 30);
+		}
+
+		[Fact]
+		public void PowersTheDeviceOff()
+		{
+			Receiver receiver = StartGarmin("");
+			bool poweredOff = false;
+			receiver.Device.PoweredOff += (s, e) => poweredOff = true;
+
+			receiver.Device.PowerOff();
+
+			Assert.True(poweredOff);
+			Assert.False(receiver.Enabled);
+			Assert.True(mLine.mDevice.WaitForExit(5000));
+			Assert.Equal(0, mLine.mDevice.ExitCode);
+		}
+
+		[Fact]
+		public void ReportsTheSentencesOfTheTextProtocolAndLosesNone()
+		{
+			mLine.StartDevice("--garmin-text --lat 52.5 --lon 13.4 --speed 20 --course 90 --alt 120 --climb 1.5");
+			Receiver receiver = mLine.StartReceiver("COM3");
+			List<DateTime> times = new List<DateTime>();
+			Position position = null;
+			Distance altitude = new Distance();
+			Speed speed = new Speed(), verticalSpeed = new Speed();
+			Azimuth bearing = null;
+			int errors = 0;
+			receiver.UtcDateTimeChanged += (s, e) => { lock (times) times.Add(e.DateTime); };
+			receiver.PositionReceived += (s, e) => position = e.Position;
+			receiver.AltitudeChanged += (s, e) => altitude = e.Distance;
+			receiver.SpeedChanged += (s, e) => speed = e.Speed;
+			receiver.BearingChanged += (s, e) => bearing = e.Azimuth;
+			receiver.VerticalSpeedChanged += (s, e) => verticalSpeed = e.Speed;
+			receiver.ParsingErrorOccurred += (s, e) => errors++;
+
+			ReceiverTests.WaitFor(() => times.Count >= 4 && bearing != null);
+
+			Assert.Equal(52.5, position.Latitude.DecimalDegrees, 2);
+			Assert.Equal(13.4, position.Longitude.DecimalDegrees, 1);
+			Assert.InRange(altitude.ToMeters().Value, 120, 150);
+			Assert.Equal(20 * 1852 / 3600.0, speed.ToMetersPerSecond().Value, 1);
+			Assert.Equal(90, bearing.DecimalDegrees, 0);
+			Assert.Equal(1.5, verticalSpeed.ToMetersPerSecond().Value, 2);
+			Assert.Equal(Protocol.GarminText, receiver.Device.Protocol);
+			Assert.Equal(TimeSpan.FromSeconds(1), times[3] - times[2]);
+			Assert.Equal(0, errors);
+		}
+	}
+}
