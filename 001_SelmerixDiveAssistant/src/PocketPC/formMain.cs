@@ -34,6 +34,9 @@ namespace Selmerix.DiveAssistant.PocketPC
 		/// Dialogs kept for reuse.
 		/// </summary>
 		public static formPPCDiver fDiver;
+		public static formPPCDive fDive;
+		public static formPPCLocations fLocations;
+		public static formPPCStatistics pStats;
 
 		#endregion
 
@@ -43,13 +46,13 @@ namespace Selmerix.DiveAssistant.PocketPC
 		[STAThread]
 		static void Main()
 		{
+			OpenDatabase(App.Path + PPCTableConnection.DatabaseName);
 			Application.Run(new formMain());
 		}
 
 		public formMain()
 		{
 			InitializeComponent();
-			OpenDatabase(App.Path + PPCTableConnection.DatabaseName);
 		}
 
 		/// <summary>
@@ -103,14 +106,14 @@ namespace Selmerix.DiveAssistant.PocketPC
 			this.buttonDiveLog.Location = new System.Drawing.Point(20, 80);
 			this.buttonDiveLog.Size = new System.Drawing.Size(200, 32);
 			this.buttonDiveLog.Text = "Dive Log";
-			this.buttonDiveLog.Enabled = false;
+			this.buttonDiveLog.Click += new System.EventHandler(this.buttonDiveLog_Click);
 			// 
 			// buttonDiveSites
 			// 
 			this.buttonDiveSites.Location = new System.Drawing.Point(20, 120);
 			this.buttonDiveSites.Size = new System.Drawing.Size(200, 32);
 			this.buttonDiveSites.Text = "Dive Sites";
-			this.buttonDiveSites.Enabled = false;
+			this.buttonDiveSites.Click += new System.EventHandler(this.buttonDiveSites_Click);
 			// 
 			// buttonWeights
 			// 
@@ -157,6 +160,28 @@ namespace Selmerix.DiveAssistant.PocketPC
 			fDivers.ShowDialog();
 			if (!fDivers.isSameDiver)
 				LoadDiverLists();
+			Cursor.Current = Cursors.Default;
+		}
+
+		private void buttonDiveLog_Click(object sender, System.EventArgs e)
+		{
+			if (CurrentDiver() == null)
+				return;
+			Cursor.Current = Cursors.WaitCursor;
+			formPPCDiveLog fDiveLog = new formPPCDiveLog(this);
+			fDiveLog.ShowDialog();
+			Cursor.Current = Cursors.Default;
+		}
+
+		private void buttonDiveSites_Click(object sender, System.EventArgs e)
+		{
+			PPCDiver diver = CurrentDiver();
+			if (diver == null)
+				return;
+			Cursor.Current = Cursors.WaitCursor;
+			FormPPCDiveSites fDiveSites = new FormPPCDiveSites();
+			fDiveSites.InitForm(diver, LocationList, this);
+			fDiveSites.ShowDialog();
 			Cursor.Current = Cursors.Default;
 		}
 

@@ -441,7 +441,6 @@ namespace Selmerix.DiveAssistant.PocketPC
 
 		private void listViewDivers_EnabledChanged(object sender, System.EventArgs e)
 		{
-			System.Windows.Forms.MessageBox.Show("enabled changed");
 		}
 
 		private void listViewDivers_ItemActivate(object sender, System.EventArgs e)
