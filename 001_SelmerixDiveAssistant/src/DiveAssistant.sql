@@ -1,10 +1,12 @@
 -- Selmerix Dive Assistant: the device database (run once, when PPCTableConnection creates the file).
 -- Every table keyed by ID takes its next ID as MAX(ID)+1 (PPCTableConnection.getNextId).
 -- Synchronisation: every synced table has LastUpdated, the time the record was last written
--- (set by the program when it saves). A record whose LastUpdated is later than the setting
+-- (Diver, Dive, Location: the time of the save; the others: what the program set in LastUpdated before
+-- saving). A record whose LastUpdated is later than the setting
 -- 'LastSync' has changed on the device since the last synchronisation. The synchronisation
 -- writes its results into SyncResult (one row per record, the rows of earlier runs removed)
--- and sets 'LastSync' to the time it ran. Dates are stored as text 'yyyy-MM-dd HH:mm:ss'.
+-- and sets 'LastSync' to the time it ran. Dates are stored as local-time text 'yyyy-MM-dd HH:mm:ss.ffffff',
+-- so they compare as text.
 
 -- Divers. Unit is "Metric" or "Imperial".
 CREATE TABLE Diver (
