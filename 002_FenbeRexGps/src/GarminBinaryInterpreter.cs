@@ -110,7 +110,6 @@ namespace FenbeRex.Gps {
             bool blnRecognized = false;
 
             try {
-                this.IsAcknowledgementReceived = false;
                 this.Receiver.Device.SetProtocol(Protocol.GarminBinary);
 
                 switch (data[1]) {
@@ -226,6 +225,7 @@ namespace FenbeRex.Gps {
         }
 
         internal bool SendAndWait(byte[] data, int millisecondsTimeout) {
+            this.IsAcknowledgementReceived = false;
             this.Receiver.Device.Send(data);
             this.IsWaitingForResponse = true;
             this.WaitForResponse(millisecondsTimeout);
