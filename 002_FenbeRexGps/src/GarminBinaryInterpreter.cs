@@ -572,7 +572,7 @@ namespace FenbeRex.Gps {
         private double GetAltitudeOrDepth(byte[] data, ref int index) {
             index = index + 4;
             float x = BitConverter.ToSingle(data, index - 4);
-            if (x == Convert.ToDouble(1e+25)) {
+            if (x == 1e+25f) {
                 return 0;
             }
             else {

@@ -79,6 +79,7 @@ namespace Tests.Gps
 			Assert.Equal(-33.8568, dock.Latitude.DecimalDegrees, 5);
 			Assert.Equal(151.2153, dock.Longitude.DecimalDegrees, 5);
 			Assert.Equal("Sydney", dock.Description);
+			Assert.Equal(0, dock.Altitude.ToMeters().Value);
 			Assert.False(dock.IsDirty);
 		}
 
