@@ -67,7 +67,8 @@ namespace Selmerix.DiveTables.PocketPC
 		/// </summary>
 		public static int Execute(string sql, params object[] values)
 		{
-			return CreateCommand(sql, values).ExecuteNonQuery();
+			using (SqlCeCommand command = CreateCommand(sql, values))
+				return command.ExecuteNonQuery();
 		}
 
 		/// <summary>
@@ -75,8 +76,11 @@ namespace Selmerix.DiveTables.PocketPC
 		/// </summary>
 		public static int getNextId(string aTableName)
 		{
-			object max = CreateCommand("SELECT MAX(ID) FROM " + aTableName, new object[0]).ExecuteScalar();
-			return (max == null || max == DBNull.Value) ? 1 : Convert.ToInt32(max) + 1;
+			using (SqlCeCommand command = CreateCommand("SELECT MAX(ID) FROM " + aTableName, new object[0]))
+			{
+				object max = command.ExecuteScalar();
+				return (max == null || max == DBNull.Value) ? 1 : Convert.ToInt32(max) + 1;
+			}
 		}
 
 		#endregion

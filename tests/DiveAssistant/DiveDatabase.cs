@@ -47,7 +47,7 @@ namespace Tests.DiveAssistant
 		}
 
 		/// <summary>
-		/// Runs action on the first open form of type T (a dialog or message box shown modally meanwhile), as a user would.
+		/// Runs action on the first form of that type shown modally meanwhile (a dialog or message box), as a user would.
 		/// </summary>
 		protected static void WhenOpen(string typeName, Action<Form> action)
 		{
@@ -56,7 +56,7 @@ namespace Tests.DiveAssistant
 			timer.Tick += delegate
 			{
 				foreach (Form f in Application.OpenForms)
-					if (f.GetType().Name == typeName && f.Visible)
+					if (f.GetType().Name == typeName && f.Visible && f.Modal)
 					{
 						timer.Stop();
 						action(f);

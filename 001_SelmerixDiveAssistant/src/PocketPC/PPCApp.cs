@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Selmerix.Registration;
 using Selmerix.DiveTables.PocketPC;
 
