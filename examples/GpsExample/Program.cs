@@ -1,17 +1,21 @@
 using System;
+using System.Windows.Forms;
 using FenbeRex.Gps;
+using FenbeRex.Gps.Controls;
 
 namespace GpsExample
 {
 	/// <summary>
 	/// Starts a receiver on the port given on the command line (e.g. COM3 or COM3,4800,8,N,1), or detects
 	/// the port when none is given, and prints each update the receiver raises until Enter is pressed (or, with
-	/// no console input, until it is killed).
+	/// no console input, until it is killed).  With --viewer it also shows the satellites in a window until it is closed.
 	/// </summary>
 	internal class Program
 	{
 		private static int Main(string[] args)
 		{
+			bool viewer = Array.IndexOf(args, "--viewer") >= 0;
+			args = Array.FindAll(args, arg => arg != "--viewer");
 			Receiver receiver = new Receiver();
 			if (args.Length > 0)
 				receiver.Device.Settings = DeviceSettings.Parse(args[0]);
@@ -40,6 +44,10 @@ namespace GpsExample
 			receiver.ErrorOccurred += (s, e) => Console.WriteLine("Error:         " + e.Exception.Message);
 			receiver.ParsingErrorOccurred += (s, e) => Console.WriteLine("Parsing error: " + e.ParsingException.Message);
 
+			Form window = viewer ? new Form { Text = "Satellites", ClientSize = new System.Drawing.Size(300, 300) } : null;
+			if (viewer)
+				window.Controls.Add(new SatelliteViewer { Dock = DockStyle.Fill, Receiver = receiver });
+
 			try
 			{
 				receiver.Start();
@@ -50,8 +58,10 @@ namespace GpsExample
 				receiver.Dispose();
 				return 1;
 			}
-			Console.WriteLine("Receiving from " + receiver.Device.CurrentComPort + " at " + (int)receiver.Device.CurrentBaudRate + " baud.  Press Enter to stop.");
-			if (Console.ReadLine() == null)
+			Console.WriteLine("Receiving from " + receiver.Device.CurrentComPort + " at " + (int)receiver.Device.CurrentBaudRate + " baud.  " + (viewer ? "Close the window" : "Press Enter") + " to stop.");
+			if (viewer)
+				Application.Run(window);
+			else if (Console.ReadLine() == null)
 				System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);	// no console: run until killed
 			receiver.Dispose();
 			return 0;

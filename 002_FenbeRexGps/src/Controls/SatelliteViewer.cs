@@ -681,6 +681,10 @@ namespace FenbeRex.Gps.Controls
 				oReceiver.SatellitePseudoRandomCodeChanged += new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
 				oReceiver.SatelliteSignalToNoiseRatioChanged += new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
 				oReceiver.BearingChanged += new FenbeRex.Gps.AzimuthEventHandler(oReceiver_BearingChanged);
+				foreach (Satellite oSatellite in oReceiver.Satellites)
+				{
+					CalculateSatellite(oSatellite);
+				}
 				SatelliteViewer_Resize(null, null);
 			}
 
@@ -715,6 +719,15 @@ namespace FenbeRex.Gps.Controls
 
 		private void UpdateRegionShape()
 		{
+			if (lRegionShape == RegionShapeMode.Square)
+			{
+				this.Region = null;
+				return;
+			}
+			// The circle of the compass, widened by the border so its outline is not cut
+			System.Drawing.Drawing2D.GraphicsPath oRegionPath = new System.Drawing.Drawing2D.GraphicsPath();
+			oRegionPath.AddEllipse(-lRegionBorder, -lRegionBorder, Width + 2 * lRegionBorder, Height + 2 * lRegionBorder);
+			this.Region = new System.Drawing.Region(oRegionPath);
 		}
 		#endregion
 
