@@ -8,7 +8,8 @@ namespace GpsExample
 	/// <summary>
 	/// Starts a receiver on the port given on the command line (e.g. COM3 or COM3,4800,8,N,1), or detects
 	/// the port when none is given, and prints each update the receiver raises until Enter is pressed (or, with
-	/// no console input, until it is killed).  With --viewer it also shows the satellites in a window until it is closed.
+	/// no console input, until it is killed); a Garmin device's identity and waypoints are listed too.
+	/// With --viewer it also shows the satellites in a window until it is closed.
 	/// </summary>
 	internal class Program
 	{
@@ -43,6 +44,15 @@ namespace GpsExample
 			receiver.DestinationWaypointArrivalAlarm += (s, e) => Console.WriteLine("Arrived at " + e.Waypoint.Name);
 			receiver.ErrorOccurred += (s, e) => Console.WriteLine("Error:         " + e.Exception.Message);
 			receiver.ParsingErrorOccurred += (s, e) => Console.WriteLine("Parsing error: " + e.ParsingException.Message);
+			receiver.Device.DeviceIdentified += (s, e) =>
+			{
+				if (!e.Device.IsIdentified)
+					return;
+				Console.WriteLine("Device:        " + e.Device.Manufacturer + " " + e.Device.Name + " (" + e.Device.Type + "), software " + e.Device.SoftwareVersion);
+				if (e.Device.SupportsWaypoints)
+					receiver.Waypoints.Refresh(true);
+			};
+			receiver.WaypointDownloaded += (s, e) => Console.WriteLine("Waypoint:      " + e.Waypoint.Name + " at " + e.Waypoint + ", " + e.Waypoint.Description);
 
 			Form window = viewer ? new Form { Text = "Satellites", ClientSize = new System.Drawing.Size(300, 300) } : null;
 			if (viewer)
