@@ -9,7 +9,7 @@ namespace Tests.DiveAssistant
 	/// <summary>
 	/// The Dive Log screen's jobs, through its own handlers on a shown screen.
 	/// </summary>
-	public class DiveLogTests : DiveDatabase
+	public class DiveLogTests : DiveDatabase, IDisposable
 	{
 		private formPPCDiveLog log;
 
@@ -23,6 +23,12 @@ namespace Tests.DiveAssistant
 		{
 			log = new formPPCDiveLog(new Form());
 			log.Show();
+		}
+
+		public new void Dispose()
+		{
+			log.Close();
+			base.Dispose();
 		}
 
 		private ListView Dives
@@ -161,6 +167,20 @@ namespace Tests.DiveAssistant
 			Assert.Equal(new[] { "3", new DateTime(2024, 4, 1).ToShortDateString(), new DateTime(2024, 6, 1).ToShortDateString() }, shown);
 			Assert.Equal(new[] { "Malta", "Gozo" }, Column(locations, 0));
 			Assert.Equal(new[] { "2", "1" }, Column(locations, 1));
+		}
+
+		[Fact]
+		public void StatisticsOfTheNextDiveLogReturnToThatLog()
+		{
+			formPPCDiveLog first = log;
+			WhenOpen("formPPCStatistics", f => f.Close());
+			Call(log, "menuItemStatistics_Click", null, EventArgs.Empty);
+			log.Close();
+			OpenLog();
+			WhenOpen("formPPCStatistics", f => f.Close());
+			Call(log, "menuItemStatistics_Click", null, EventArgs.Empty);
+			Assert.False(first.Visible);
+			Assert.True(log.Visible);
 		}
 
 		[Fact]

@@ -673,6 +673,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 		private void formPPCDiveLog_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+			formMain.pStats = null;
 			this.pForm.Show();
 		}
 
