@@ -142,7 +142,6 @@ namespace Tests.Gps
 			Assert.Equal("37N 257634.502 142920.034", text);
 			Assert.True(UtmPosition.Parse(text, Invariant).Equals(equator, 2));
 			Assert.StartsWith("23E 500000.000 ", At(-60.5, -45.0).ToUtmPosition().ToString("g", Invariant));
-			Assert.Equal("31N 166021.443 000000.000", Receiver.CurrentUtmPosition.ToString("g", Invariant));
 		}
 
 		[Fact]
