@@ -122,6 +122,22 @@ namespace Tests.DiveAssistant
 		}
 
 		[Fact]
+		public void EditingADiveSitesLocationMovesItThere()
+		{
+			NewLocation("Gozo");
+			NewLocation("Malta");
+			Locations.SelectedItem = "Gozo";
+			NewSite("Gozo", "Blue Hole");
+			Select(List, 2, "Blue Hole");
+			Call(sites, "listViewDiveSites_ItemActivate", null, EventArgs.Empty);
+			Field<System.Windows.Forms.ComboBox>(sites, "comboBoxPanelLocations").Text = "Malta";
+			Call(sites, "buttonOK_Click", null, EventArgs.Empty);
+			Assert.Empty(Column(List, 2));
+			Locations.SelectedItem = "Malta";
+			Assert.Equal(new[] { "Blue Hole" }, Column(List, 2));
+		}
+
+		[Fact]
 		public void ColumnClickSortsTheDiveSitesBothWays()
 		{
 			NewLocation("Gozo");

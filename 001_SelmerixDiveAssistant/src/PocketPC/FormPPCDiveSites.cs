@@ -470,12 +470,14 @@ namespace Selmerix.DiveAssistant.PocketPC
         if (loc.location == comboBoxPanelLocations.Text) location = loc;
       }
       if (location == null) return;
+      PPCLocation oldLocation = (PPCLocation)formMain.LocationList.getIDLocation(pDiveSite.LocationId);
       pDiveSite.LocationId = location.ID;
       pDiveSite.Name  = textBoxDiveSite.Text;
       pDiveSite.Description  = textBoxDescription.Text;
       pDiveSite.LastUpdated = DateTime.Now;
       pDiveSite.Save();
       if (!isEdit) location.AddDiveSite(pDiveSite);
+      else if (oldLocation != location) { oldLocation.RemoveDiveSite(pDiveSite); location.AddDiveSite(pDiveSite); }
       textBoxDiveSite.Text = "";
       textBoxDescription.Text = "";
       panelDiveSite.Hide();

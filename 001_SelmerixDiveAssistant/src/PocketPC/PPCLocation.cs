@@ -122,6 +122,14 @@ namespace Selmerix.DiveAssistant.PocketPC
 			DiveSites.Remove(getIdDiveSite(id));
 		}
 
+		/// <summary>
+		/// Takes a dive site that moved to another location out of this location's list.
+		/// </summary>
+		public void RemoveDiveSite(PPCDiveSite aDiveSite)
+		{
+			DiveSites.Remove(aDiveSite);
+		}
+
 		#endregion
 	}
 }
