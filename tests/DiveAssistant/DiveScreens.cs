@@ -18,6 +18,7 @@ namespace Tests.DiveAssistant
 			PPCDiver diver = new PPCDiver(-1);
 			diver.ProvideNewID(PPCDivers.getNextId());
 			diver.DiverName = name;
+			diver.Save();
 			formMain.DiverList.addDiver(diver);
 			formMain.DiverList.setCurrentDiver(diver.ID);
 			formMain.LoadDiverLists();

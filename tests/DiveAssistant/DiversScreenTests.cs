@@ -45,10 +45,12 @@ namespace Tests.DiveAssistant
 		}
 
 		[Fact]
-		public void NewDiverIsListedOnceAndTheFirstBecomesCurrent()
+		public void NewDiverIsListedOnceTheFirstBecomesCurrentAndCancelAddsNone()
 		{
 			AddDiver("Anna");
 			AddDiver("Bob");
+			WhenOpen("formPPCDiver", f => Call(f, "buttonCancel_Click", null, EventArgs.Empty));
+			Call(screen, "menuItemNew_Click", null, EventArgs.Empty);
 			Assert.Equal("Anna*;Bob;", Names());
 			Restart();
 			Assert.Equal(2, formMain.DiverList.Count);

@@ -12,6 +12,7 @@ namespace Tests.DiveAssistant
 			PPCDiver diver = new PPCDiver(-1);
 			diver.ProvideNewID(PPCDivers.getNextId());
 			diver.DiverName = name;
+			diver.Save();
 			formMain.DiverList.addDiver(diver);
 			PPCDive dive = new PPCDive(-1, diver.ID);
 			dive.ProvideNewID(PPCDives.getNextId());

@@ -93,6 +93,17 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 		}
 
+		/// <summary>
+		/// The diver is in the database (the diver dialog's OK saved it).
+		/// </summary>
+		public bool IsSaved
+		{
+			get
+			{
+				return !isNewObject;
+			}
+		}
+
 		#endregion
 	}
 }

@@ -41,12 +41,12 @@ namespace Selmerix.DiveAssistant.PocketPC
 		}
 
 		/// <summary>
-		/// Stores a new diver and adds it to the list.
+		/// Adds a new diver to the list once the diver dialog has saved it (a cancelled diver is left out).
 		/// </summary>
 		public void addDiver(PPCDiver aDiver)
 		{
-			aDiver.Save();
-			Add(aDiver);
+			if (aDiver.IsSaved)
+				Add(aDiver);
 		}
 
 		/// <summary>
