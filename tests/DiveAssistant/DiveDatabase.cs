@@ -6,10 +6,6 @@ using Selmerix.DiveAssistant.PocketPC;
 using Selmerix.DiveTables.PocketPC;
 using Xunit;
 
-// Windows Forms under Mono (X11, libgdiplus) is not safe with two threads showing and drawing forms at once
-// (the test host crashed with a corrupted heap when the dive screens ran beside the GPS forms): one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests.DiveAssistant
 {
 	/// <summary>
