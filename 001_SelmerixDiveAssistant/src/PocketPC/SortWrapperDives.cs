@@ -8,23 +8,11 @@ namespace Selmerix.DiveAssistant.PocketPC
 	/// Wraps a row of the dive list for sorting by one column:
 	/// ID and No as numbers, Date as a date, the others as text.
 	/// </summary>
-	public class SortWrapperDives
+	public class SortWrapperDives : SortWrapper
 	{
-		internal ListViewItem sortItem;
-		internal int sortColumn;
-
 		public SortWrapperDives(ListViewItem Item, int iColumn)
+			: base(Item, iColumn)
 		{
-			sortItem = Item;
-			sortColumn = iColumn;
-		}
-
-		/// <summary>
-		/// Text of the sorted column.
-		/// </summary>
-		public string Text
-		{
-			get { return sortItem.SubItems[sortColumn].Text; }
 		}
 
 		/// <summary>
