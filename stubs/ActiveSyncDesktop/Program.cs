@@ -104,13 +104,8 @@ namespace Selmerix.ActiveSyncDesktop
 			foreach (object[] row in Rows(device, "SELECT name FROM sqlite_master WHERE type='table' ORDER BY rowid"))
 			{
 				string table = (string)row[0];
-				bool hasId = false, hasLastUpdated = false;
-				foreach (object[] column in Rows(device, "PRAGMA table_info(" + table + ")"))
-				{
-					hasId |= (string)column[1] == "ID";
-					hasLastUpdated |= (string)column[1] == "LastUpdated";
-				}
-				if (hasId && hasLastUpdated)
+				ArrayList columns = ColumnNames(device, table);
+				if (columns.Contains("ID") && columns.Contains("LastUpdated"))
 					tables.Add(table);
 			}
 			return tables;
