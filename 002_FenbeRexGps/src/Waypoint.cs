@@ -686,6 +686,7 @@ namespace FenbeRex.Gps {
 
             public void Save(Device device) {
                 if (device == null) throw new GpsException("This waypoint is not associated with a GPS device.");
+                this.Device = device;
 
                 byte[] packet = null;
                 packet = GetRecordsPacket(device, GarminRecordType.Waypoint, 1);

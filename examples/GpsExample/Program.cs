@@ -17,9 +17,15 @@ namespace GpsExample
 		{
 			bool viewer = Array.IndexOf(args, "--viewer") >= 0;
 			args = Array.FindAll(args, arg => arg != "--viewer");
+			DeviceSettings settings = args.Length > 0 ? DeviceSettings.Parse(args[0]) : null;
+			if (args.Length > 0 && settings == null)
+			{
+				Console.WriteLine("The port text \"" + args[0] + "\" cannot be read: give COMn[,baud,data bits,parity,stop bits], e.g. COM3,4800,8,N,1.");
+				return 1;
+			}
 			Receiver receiver = new Receiver();
-			if (args.Length > 0)
-				receiver.Device.Settings = DeviceSettings.Parse(args[0]);
+			if (settings != null)
+				receiver.Device.Settings = settings;
 
 			receiver.PositionReceived += (s, e) => Console.WriteLine("Position:      " + e.Position);
 			receiver.UtmPositionReceived += (s, e) => Console.WriteLine("UTM position:  " + e.UtmPosition);

@@ -27,11 +27,11 @@ namespace Tests.DiveAssistant
 		}
 
 		/// <summary>
-		/// Fills in the weight panel and taps OK.
+		/// Fills in the weight panel, picking the type from the list, and taps OK.
 		/// </summary>
 		private void Enter(string type, string conditions, string weight)
 		{
-			Field<System.Windows.Forms.ComboBox>(weights, "comboBoxType").Text = type;
+			Field<System.Windows.Forms.ComboBox>(weights, "comboBoxType").SelectedItem = type;
 			Field<TextBox>(weights, "textBoxConditions").Text = conditions;
 			Field<TextBox>(weights, "textBoxWeight").Text = weight;
 			Call(weights, "buttonOrganisationOK_Click", null, EventArgs.Empty);
@@ -41,12 +41,13 @@ namespace Tests.DiveAssistant
 		public void NewEditAndDeleteAWeightAreKept()
 		{
 			Call(weights, "menuItemNew_Click", null, EventArgs.Empty);
-			Enter("Salt", "5mm suit", "6");
+			Enter("Fresh", "5mm suit", "6");
 			Call(weights, "menuItemNew_Click", null, EventArgs.Empty);
 			Enter("Fresh", "drysuit", "8");
 			Select(List, 2, "5mm suit");
 			Call(weights, "listViewWeights_ItemActivate", null, EventArgs.Empty);
 			Enter("Salt", "5mm suit, steel tank", "4");
+			Assert.Equal(new[] { "Salt", "Fresh" }, Column(List, 1));
 			Select(List, 2, "drysuit");
 			WhenOpen("MessageBoxForm", m => m.DialogResult = DialogResult.Yes);
 			Call(weights, "menuItemTypeDelete_Click", null, EventArgs.Empty);

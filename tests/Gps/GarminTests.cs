@@ -88,9 +88,8 @@ namespace Tests.Gps
 		{
 			Receiver receiver = StartGarmin("", "HOME,52.516300,13.377700,Brandenburg Gate");
 			Waypoint waypoint = new Waypoint(new Position(new Latitude(48.8584), new Longitude(2.2945)), "TOWER", "Eiffel");
-			waypoint.Device = receiver.Device;
 
-			waypoint.Save();
+			waypoint.Save(receiver.Device);
 			Download(receiver);
 
 			Waypoint tower = receiver.Waypoints.Cast<Waypoint>().Single(w => w.Name == "TOWER");

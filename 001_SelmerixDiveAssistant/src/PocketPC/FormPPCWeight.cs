@@ -262,6 +262,7 @@ namespace Selmerix.DiveAssistant.PocketPC
             dWeight.ProvideNewID(PPCWeights.getNextId());
             dWeight.Type="";
             comboBoxType.Text=dWeight.Type;
+            comboBoxType.SelectedIndex=-1;
             this.panelWeight.Show();
         }
 
