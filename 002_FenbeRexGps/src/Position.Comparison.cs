@@ -37,7 +37,7 @@ namespace FenbeRex.Gps
         ///<version>1.3</version>
         public bool Equals(Position value, int decimals)
         {
-            return this.Latitude.Equals(value.Latitude, decimals) & this.Longitude.Equals(value.Longitude, decimals);
+            return (value != null) && (this.Latitude.Equals(value.Latitude, decimals) & this.Longitude.Equals(value.Longitude, decimals));
         }
 
         public override bool Equals(object value)

@@ -91,7 +91,7 @@ namespace FenbeRex.Gps
                 meters = distance.Value;
                 metersPerSecond = speed.ToMetersPerSecond().Value;
 
-                return new TimeSpan((Int64)(meters / metersPerSecond * 10000000)); // such that 1 millisecond = 10000, and 1 second = 10000000
+                return new TimeSpan(checked((Int64)(meters / metersPerSecond * 10000000))); // such that 1 millisecond = 10000, and 1 second = 10000000
             }
             catch (Exception e)
             {
@@ -162,7 +162,7 @@ namespace FenbeRex.Gps
                 double eccentricity = Math.Sqrt(1 - (ellipticalRadius * ellipticalRadius) / (earthsRadius * earthsRadius));
 
                 //Radius of curvature in prime vertical:
-                double N1 = earthsRadius * (1 - (eccentricity * eccentricity)) / Math.Pow(1 - (eccentricity * eccentricity) * (Math.Sin(midLatitudeRadians) * (Math.Sin(midLatitudeRadians))), 1);
+                double N1 = earthsRadius * (1 - (eccentricity * eccentricity)) / Math.Pow(1 - (eccentricity * eccentricity) * (Math.Sin(midLatitudeRadians) * (Math.Sin(midLatitudeRadians))), 1.5);
                 double N2 = earthsRadius / (Math.Sqrt(1 - (eccentricity * eccentricity) * (Math.Sin(midLatitudeRadians) * Math.Sin(midLatitudeRadians))));
                 double N = N1 * (latitudeDeltaRadians / (latitudeDeltaRadians + longitudeDeltaRadians)) + N2 * (longitudeDeltaRadians / (latitudeDeltaRadians + longitudeDeltaRadians));
 

@@ -55,8 +55,8 @@ namespace FenbeRex.Gps
                 brngB = 2 * Math.PI - Math.Acos((Math.Sin(radlat1) - Math.Sin(radlat2) * Math.Cos(dist12)) / (Math.Sin(dist12) * Math.Cos(radlat2)));
             }
 
-            double alpha1 = (brng13 - brngA + Math.PI) % (2 * Math.PI) - Math.PI; // angle 2-1-3
-            double alpha2 = (brngB - brng23 + Math.PI) % (2 * Math.PI) - Math.PI; // angle 1-2-3
+            double alpha1 = (brng13 - brngA + 3 * Math.PI) % (2 * Math.PI) - Math.PI; // angle 2-1-3
+            double alpha2 = (brngB - brng23 + 3 * Math.PI) % (2 * Math.PI) - Math.PI; // angle 1-2-3
 
 
             // IF Intersection is ill
@@ -75,7 +75,7 @@ namespace FenbeRex.Gps
             double dlon13 = Math.Asin(Math.Sin(brng13) * Math.Sin(dist13) / Math.Cos(radlat3));
             double radlon3 = radlon1 + dlon13;
 
-            radlon3 = (radlon3 + Math.PI) % (2 * Math.PI) - Math.PI;  // normalise to -180..+180°
+            radlon3 = (radlon3 + 3 * Math.PI) % (2 * Math.PI) - Math.PI;  // normalise to -180..+180°
 
             Latitude lat = new Latitude(radlat3 * 180.0 / Math.PI); // Convert intersection from Radians into Latitudes
             Longitude lon = new Longitude(radlon3 * 180.0 / Math.PI); // Convert intersection from Radians into Longitudes

@@ -73,7 +73,7 @@ namespace FenbeRex.Gps
                         Math.Sin(brg) * Math.Sin(d) * Math.Cos(lst1),
                         Math.Cos(d) - Math.Sin(lst1) * Math.Sin(lst2));
 
-                lon2 = (lon1 + lon2 + Math.PI) % (2 * Math.PI) - Math.PI;  // normalise to -180...+180°
+                lon2 = (lon1 + lon2 + 3 * Math.PI) % (2 * Math.PI) - Math.PI;  // normalise to -180...+180°
 
 
                 _lat = new Radian(lst2).ToAngle().DecimalDegrees;

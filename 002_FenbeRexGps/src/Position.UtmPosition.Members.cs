@@ -92,7 +92,7 @@ namespace FenbeRex.Gps
                 }
 
                 string strNum = sbNum.ToString();
-                if ((strNum.Length == 0) && (letter.Length == 0))
+                if (strNum.Length == 0)
                     throw new ArgumentException("No zone number could be extracted during parsing.  A UtmPosition cannot be created.");
                 num = Convert.ToInt32(strNum, System.Globalization.CultureInfo.InvariantCulture);
 
@@ -118,6 +118,7 @@ namespace FenbeRex.Gps
                     case "V": pZoneLetter = UtmZone.V; break;
                     case "W": pZoneLetter = UtmZone.W; break;
                     case "X": pZoneLetter = UtmZone.X; break;
+                    default: throw new ArgumentException("The zone letter of a UTM position must be one of the latitude bands C to X.");
                 }
 
                 pZoneNumber = num;

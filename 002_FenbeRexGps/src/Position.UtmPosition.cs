@@ -593,21 +593,21 @@ namespace FenbeRex.Gps
         /// <param name="northing">The northing value to compare.</param>
         public bool Equals(UtmZone zoneLetter, double easting, double northing, int decimals)
         {
-            return this.Equals(new UtmPosition(zoneLetter, easting, northing), decimals);
+            return this.Equals(new UtmPosition(this.ZoneNumber.ToString() + zoneLetter.ToString(), easting, northing), decimals);
         }
 
         /// <summary>Determines whether the supplied value is equal to its UtmPosition information.</summary>
         /// <param name="value">The UtmPosition information to compare.</param>
         public bool Equals(UtmPosition value)
         {
-            return ((this.ZoneLetter == value.ZoneLetter) && (this.Northing.Equals(value.Northing, 4) && this.Easting.Equals(value.Easting, 4)));
+            return ((this.ZoneNumber == value.ZoneNumber) && (this.ZoneLetter == value.ZoneLetter) && (this.Northing.Equals(value.Northing, 4) && this.Easting.Equals(value.Easting, 4)));
         }
         /// <summary>Determines whether the supplied value is equal to its UtmPosition information.</summary>
         /// <param name="value">The UtmPosition information to compare.</param>
         /// <param name="decimals">The number of decimals to use for comparison.</param>
         public bool Equals(UtmPosition value, int decimals)
         {
-            return ((this.ZoneLetter == value.ZoneLetter) && (this.Northing.Equals(value.Northing, decimals) && this.Easting.Equals(value.Easting, decimals)));
+            return ((this.ZoneNumber == value.ZoneNumber) && (this.ZoneLetter == value.ZoneLetter) && (this.Northing.Equals(value.Northing, decimals) && this.Easting.Equals(value.Easting, decimals)));
         }
 
         /// <summary>
@@ -631,10 +631,9 @@ namespace FenbeRex.Gps
         public override int GetHashCode()
         {
             int zone = this.ZoneLetter.GetHashCode();
-            int easting = this.Easting.ToMeters().GetHashCode();
-            int northing = this.Northing.ToMeters().GetHashCode();
-            int returnValue = (zone % easting);
-            return (returnValue % northing);
+            int easting = Math.Round(this.Easting.ToMeters().Value, 4).GetHashCode();
+            int northing = Math.Round(this.Northing.ToMeters().Value, 4).GetHashCode();
+            return (zone ^ easting ^ northing);
         }
 
         #endregion
@@ -674,7 +673,7 @@ namespace FenbeRex.Gps
                 int x = 0;
 
                 // Cleanup the data string
-                value = value.ToUpper(CultureInfo.InvariantCulture).Replace(",", " ").Replace("M", "").Replace("METERS", "").Replace("METRES", "").Replace("ZONE", "").Replace("  ", " ").Trim();
+                value = value.ToUpper(CultureInfo.InvariantCulture).Replace(",", " ").Replace("METERS", "").Replace("METRES", "").Replace("ZONE", "").Replace("  ", " ").Trim();
 
                 // Straighten up formats like: S12 012345 012345 - remove the space separators
                 value = value.Replace(" A", "A").Replace(" B", "B").Replace(" C", "C").Replace(" D", "D");
@@ -764,7 +763,7 @@ namespace FenbeRex.Gps
                                 currentDatumIsEasting = true;
                             }
 
-                            string strX = s.Replace("N", "").Replace("E", "");
+                            string strX = s.Replace("N", "").Replace("E", "").Replace("M", "");
 
                             if (currentDatumIsEasting)
                             {
@@ -825,7 +824,7 @@ namespace FenbeRex.Gps
 
             try
             {
-                format = format.ToUpper(CultureInfo.InvariantCulture).Trim();
+                format = (format ?? "G").ToUpper(CultureInfo.InvariantCulture).Trim();
                 if (format == "G")
                     format = "ZZZ EEEEEE.EEE NNNNNN.NNN";
 

@@ -162,6 +162,7 @@ namespace FenbeRex.Gps
             set
             {
                 if (pLatitude.Equals(value)) { return; }
+                if (pIsImmutable) { throw new InvalidOperationException("This position cannot be changed."); }
                 pLatitude = value;
                 try
                 {
@@ -184,6 +185,7 @@ namespace FenbeRex.Gps
             set 
             {
                 if (pLongitude.Equals(value)) { return; }
+                if (pIsImmutable) { throw new InvalidOperationException("This position cannot be changed."); }
                 pLongitude = value;
                 try
                 {

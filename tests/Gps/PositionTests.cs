@@ -157,5 +157,45 @@ namespace Tests.Gps
 			Assert.Equal(meters / 2, route.MinimumTime(new Speed(2, SpeedUnit.MetersPerSecond)).TotalSeconds, 3);
 			Assert.Equal(meters / 3600, route.MinimumSpeed(TimeSpan.FromHours(1)).ToMetersPerSecond().Value, 6);
 		}
+
+		[Fact]
+		public void IntersectionAndTranslationKeepTheirAnglesInRange()
+		{
+			// Expected values from the n-vector method (movable-type.co.uk, "Intersection of two paths").
+			// The bearing from the first point to the second (270°) is far larger than the first bearing (30°):
+			Position intersection = Position.IntersectionOf(At(0.0, 10.0), new Azimuth(30), At(0.0, 0.0), new Azimuth(60));
+			Assert.Equal(8.4578, intersection.Latitude.DecimalDegrees, 3);
+			Assert.Equal(14.9250, intersection.Longitude.DecimalDegrees, 3);
+			// Across the antimeridian going west:
+			intersection = Position.IntersectionOf(At(0.0, -175.0), new Azimuth(315), At(10.0, -175.0), new Azimuth(270));
+			Assert.Equal(9.8511, intersection.Latitude.DecimalDegrees, 3);
+			Assert.Equal(175.0, intersection.Longitude.DecimalDegrees, 3);
+
+			// Along the equator an arc of 6371 km * pi / 180 is one degree of longitude.
+			Position west = At(0.0, -179.5).TranslateTo(new Azimuth(270), new Distance(6371 * Math.PI / 180, DistanceUnit.Kilometers));
+			Assert.Equal(0.0, west.Latitude.DecimalDegrees, 6);
+			Assert.Equal(179.5, west.Longitude.DecimalDegrees, 6);
+		}
+
+		[Fact]
+		public void UtmZonesInBandM_UnitsAndCompositeFormatting()
+		{
+			UtmPosition utm = UtmPosition.Parse("36M 500000m 9447000 meters", Invariant);
+			Assert.Equal("36M 500000.000 9447000.000", utm.ToString("g", Invariant));
+			Assert.Equal("36M 500000.000 9447000.000", string.Format(Invariant, "{0}", utm));
+
+			Assert.Throws<ArgumentException>(() => utm.Zone = "37");
+			Assert.Throws<ArgumentException>(() => utm.Zone = "37Y");
+			Assert.Equal(UtmZone.M, utm.ZoneLetter);
+			Assert.Equal("36M", utm.Zone);
+
+			At(0.0, 3.0).ToUtmPosition().GetHashCode();   // on the equator the northing is 0
+		}
+
+		[Fact]
+		public void TimeToAtZeroSpeedFails()
+		{
+			Assert.Throws<GpsException>(() => At(1.0, 1.0).TimeTo(At(2.0, 2.0), new Speed(0, SpeedUnit.Knots)));
+		}
 	}
 }
