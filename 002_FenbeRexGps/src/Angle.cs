@@ -83,7 +83,7 @@ namespace FenbeRex.Gps {
    //
    DecimalDegrees = angle.DecimalDegrees;
   }
-  public bool IsImmutable
+  public virtual bool IsImmutable
   {
    get {
     return pIsImmutable;
@@ -127,6 +127,9 @@ namespace FenbeRex.Gps {
     return pDecimalDegrees;
    }
    set {
+    if (IsImmutable) {
+     throw new GpsException("This value is read-only and cannot be altered.");
+    }
     value = Angle.Normalize(value);
     if (pDecimalDegrees == value) {
      return;
@@ -147,9 +150,12 @@ namespace FenbeRex.Gps {
     return pMinutes + pSeconds / 60;
    }
    set {
+    if (IsImmutable) {
+     throw new GpsException("This value is read-only and cannot be altered.");
+    }
     int hour = pHours;
     if (value >= 60) {
-     hour += Convert.ToInt32(Math.Floor(value / 60.0));
+     hour += (pHours < 0 ? -1 : 1) * Convert.ToInt32(Math.Floor(value / 60.0));
      value %= 60;
     }
     //
@@ -157,9 +163,9 @@ namespace FenbeRex.Gps {
     //
     int minutes = 0;
     double seconds = 0;
-    float doubleMinutes = (float)value;
+    double doubleMinutes = value;
     minutes = Angle.IntPart(doubleMinutes, CultureInfo.CurrentCulture) % 60;
-    float doubleSeconds = (doubleMinutes - minutes) * 60;
+    double doubleSeconds = (doubleMinutes - minutes) * 60;
     seconds = doubleSeconds % 60;
     if (hour != pHours) {
      Hours = hour;
@@ -235,7 +241,7 @@ namespace FenbeRex.Gps {
   }
   public override int GetHashCode ()
   {
-   return DecimalDegrees.GetHashCode();
+   return Math.Round(DecimalDegrees, 4).GetHashCode();
   }
   public int Hours
   {
@@ -243,6 +249,9 @@ namespace FenbeRex.Gps {
     return pHours;
    }
    set {
+    if (IsImmutable) {
+     throw new GpsException("This value is read-only and cannot be altered.");
+    }
     value = Convert.ToInt32(Angle.Normalize(value));
     if (pHours == value) {
      return;
@@ -260,6 +269,9 @@ namespace FenbeRex.Gps {
     return pMinutes;
    }
    set {
+    if (IsImmutable) {
+     throw new GpsException("This value is read-only and cannot be altered.");
+    }
     int newHours = Hours;
     //
     //   Convert excess minutes to hours
@@ -380,6 +392,9 @@ namespace FenbeRex.Gps {
     return pSeconds;
    }
    set {
+    if (IsImmutable) {
+     throw new GpsException("This value is read-only and cannot be altered.");
+    }
     int newHours = Hours;
     int newMinutes = Minutes;
     //
@@ -449,7 +464,7 @@ namespace FenbeRex.Gps {
    return ToString(format, CultureInfo.CurrentCulture);
   }
   public string ToString (string format, IFormatProvider formatProvider) {
-   CultureInfo culture = (CultureInfo)formatProvider;
+   CultureInfo culture = (formatProvider == null) ? CultureInfo.CurrentCulture : (CultureInfo)formatProvider;
    int firstIndex = 0;
    int lastIndex = 0;
    string token = null;
@@ -458,9 +473,9 @@ namespace FenbeRex.Gps {
    string result;
    try {
     //
-    //   The general format shows decimal degrees with one decimal place
+    //   The general format (also when none is given) shows decimal degrees with one decimal place
     //
-    if (format == "g") {
+    if (format == null || format == "g") {
      format = "hhh.h°";
     }
     format = format.Replace("d", "h");
@@ -596,6 +611,12 @@ namespace FenbeRex.Gps {
   protected void SetDecimalDegrees()
   {
    double value = ToDecimalDegrees(Hours, Minutes, Seconds);
+   //
+   //   Zero hours carry no sign: a negative angle under one degree stays negative
+   //
+   if (Hours == 0 && pDecimalDegrees < 0) {
+    value = -Math.Abs(value);
+   }
    if (value != pDecimalDegrees) {
     pDecimalDegrees = value;
     if (DecimalDegreesChanged != null) {

@@ -6,7 +6,7 @@ namespace FenbeRex.Gps
 	/// <summary>
 	/// An angle along the horizon measured clockwise from a specified origin or direction, typically north.
 	/// </summary>
-	public sealed class Azimuth : Angle
+	public sealed class Azimuth : Angle, IFormattable
 	{
 
 		// the threshold values for each cardinal direction
@@ -169,7 +169,7 @@ namespace FenbeRex.Gps
 		/// </summary>
 		/// <param name="value">The unsigned decimal degrees true north of this azimuth.</param>
 		/// <param name="isImmutable">Whether this azimuth is immutable.</param>
-		public Azimuth(double value, bool isImmutable) : this(value)
+		public Azimuth(double value, bool isImmutable) : base(value, isImmutable)
 		{
 			this.pIsImmutable = isImmutable;
 		}
@@ -556,7 +556,7 @@ namespace FenbeRex.Gps
 		/// <returns>A 32-bit signed integer hash code for this azimuth value.</returns>
 		public override int GetHashCode() 
 		{
-			return this.DecimalDegrees.GetHashCode();
+			return Math.Round(this.DecimalDegrees, 4).GetHashCode();
 		}
 
 

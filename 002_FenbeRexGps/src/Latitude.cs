@@ -11,7 +11,7 @@ namespace FenbeRex.Gps
   /// is an geographic map position and provides formatting methods in addition to working with a decimal value.
   /// </remarks>
   /// <permission cref="System.Security.PermissionSet">Everyone can create and access an instance of Latitude.</permission>
-  public class Latitude : Angle
+  public class Latitude : Angle, IFormattable
   {
     #region Constants
 
@@ -112,7 +112,7 @@ namespace FenbeRex.Gps
     /// <param name="minutes">An <see cref="Int32"/> value representing minutes of latitude.</param>
     public Latitude(int hours, double minutes)
     {
-      if (hours > 0)
+      if (hours >= 0)
         DecimalDegrees = hours + (minutes / 60);
       else
         DecimalDegrees = -(Math.Abs(hours) + (minutes / 60));
@@ -219,6 +219,7 @@ namespace FenbeRex.Gps
       switch (quotient)
       {
         case 0:
+        case -2:
           return (value);
         case 1:
         case -1:
@@ -350,7 +351,7 @@ namespace FenbeRex.Gps
 
     /// <summary>Returns <b>True</b> if this <see cref="Latitude"/> value is read-only.</summary>
     /// <returns>This parameter is true if the this <see cref="Latitude"/> value is read-only; otherwise, it is false.</returns>
-    public new bool IsImmutable
+    public override bool IsImmutable
     {
       get { return (pIsImmutable); }
     }
@@ -471,6 +472,8 @@ namespace FenbeRex.Gps
       }
       set
       {
+        if (pIsImmutable)
+          throw new GpsException("This value is read-only and cannot be altered.");
         lHemisphere = value;
         switch (value)
         {
@@ -506,7 +509,7 @@ namespace FenbeRex.Gps
       try
       {
         // this is a special formatting string for complex output, so translate it to a simplified form...
-        if (format.ToUpper(CultureInfo.InvariantCulture) == "G")
+        if (format == null || format.ToUpper(CultureInfo.InvariantCulture) == "G")
           format = "hhh\xB0mm'ss.ssss\"i";
         // format the Angle portion of the string...
         format = base.ToString(format, formatProvider);

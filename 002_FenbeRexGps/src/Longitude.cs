@@ -8,7 +8,7 @@ namespace FenbeRex.Gps
   /// <b>Longitude</b>
   /// is an geographic map position and provides formatting methods in addition to working with a decimal value.</remarks>
   /// <permission cref="System.Security.PermissionSet">Everyone can create and access an instance of Longitude.</permission>
-  public class Longitude : Angle
+  public class Longitude : Angle, IFormattable
   {
     #region Constants
 
@@ -95,7 +95,7 @@ namespace FenbeRex.Gps
     /// <param name="minutes">An <see cref="Int32"/> value representing minutes of longitude.</param>
     public Longitude(int hours, double minutes)
     {
-      if (hours > 0)
+      if (hours >= 0)
         DecimalDegrees = hours + (minutes / 60);
       else
         DecimalDegrees = -(System.Math.Abs(hours) + (minutes / 60));
@@ -209,10 +209,11 @@ namespace FenbeRex.Gps
       switch (quotient)
       {
         case 0:
+        case -2:
           return (value);
         case 1:
         case -1:
-          return (-value);
+          return (value - 180);
         default:
           return (0.0);
       }
@@ -282,7 +283,7 @@ namespace FenbeRex.Gps
 
     /// <summary>Returns <b>True</b> if this <see cref="Longitude"/> value is read-only.</summary>
     /// <returns>This parameter is true if the this <see cref="Longitude"/> value is read-only; otherwise, it is false.</returns>
-    public new bool IsImmutable
+    public override bool IsImmutable
     {
       get { return (pIsImmutable); }
     }
@@ -296,6 +297,8 @@ namespace FenbeRex.Gps
       }
       set
       {
+        if (pIsImmutable)
+          throw new GpsException("This value is read-only and cannot be altered.");
         lHemisphere = value;
         switch (value)
         {
@@ -448,7 +451,7 @@ namespace FenbeRex.Gps
       try
       {
         // this is a special formatting string for complex output, so translate it to a simplified form...
-        if (format.ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "G")
+        if (format == null || format.ToUpper(System.Globalization.CultureInfo.InvariantCulture) == "G")
           format = "hhh\xB0mm'ss.ssss\"i";
         // format the Angle portion of the string...
         format = base.ToString(format, formatProvider);

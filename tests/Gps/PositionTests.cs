@@ -34,6 +34,10 @@ namespace Tests.Gps
 			Assert.Equal(40.446111, position.Latitude.DecimalDegrees, 6);
 			Assert.Equal(-79.982222, position.Longitude.DecimalDegrees, 6);
 			Assert.Equal("40.446N,79.982W", position.ToString("h.hhhi", Invariant));
+
+			// Composite formatting and interpolation pass no format, and no provider without one
+			Assert.Equal(latitude.ToString("g", Invariant), string.Format(Invariant, "{0}", latitude));
+			Assert.Equal("12° 30'", $"{new Angle(12.51):h° m'}");
 		}
 
 		[Fact]
@@ -44,6 +48,29 @@ namespace Tests.Gps
 			Assert.Equal(CardinalDirection.SouthSouthWest, Azimuth.Parse("200", Invariant).CardinalDirection);
 			Assert.Equal("ESE", new Azimuth(123.0).ToString("c", Invariant));
 			Assert.Equal(270.0, new Azimuth(CardinalDirection.West).DecimalDegrees, 9);
+		}
+
+		[Fact]
+		public void LatitudesAndLongitudesFoldIntoTheirRangeOnTheRightSide()
+		{
+			Assert.Equal(20.0, new Latitude(-200.0).DecimalDegrees, 9);
+			Assert.Equal(60.0, Latitude.Normalize(-300.0), 9);
+			Assert.Equal(-170.0, new Longitude(190.0).DecimalDegrees, 9);
+			Assert.Equal(90.0, Longitude.Normalize(-270.0), 9);
+			Assert.Equal(LatitudeHemisphere.North, new Latitude(0, 30.0).Hemisphere);
+			Assert.Equal(0.5, new Longitude(0, 30.0).DecimalDegrees, 9);
+		}
+
+		[Fact]
+		public void AnglesUnderOneDegreeKeepTheirSignAndEqualAzimuthsHashAlike()
+		{
+			Angle angle = new Angle(-0.5);
+			angle.Seconds = 36;
+			Assert.Equal(-0.51, angle.DecimalDegrees, 9);
+
+			Azimuth bearing = new Azimuth(10.00001);
+			Assert.True(bearing.Equals(new Azimuth(10.00002)));
+			Assert.Equal(bearing.GetHashCode(), new Azimuth(10.00002).GetHashCode());
 		}
 
 		[Fact]
