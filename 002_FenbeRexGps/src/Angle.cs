@@ -421,7 +421,7 @@ namespace FenbeRex.Gps {
     //   If seconds returned minutes unnormalized... minutes can return hours unnormalized
     //
     if (newMinutes >= 60) {
-     newHours += (int)Math.Floor((double)(newMinutes / 60));
+     newHours += (newHours < 0 ? -1 : 1) * (int)Math.Floor((double)(newMinutes / 60));
      newMinutes %= 60;
     }
     //
