@@ -272,6 +272,7 @@ namespace FenbeRex.Gps {
 				DetectionThreadList.Clear();
 			}
 			catch (Exception ex) {
+				pIsDetectionInProgress = false;
 				throw ex;
 			}
 		}

@@ -65,7 +65,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
                     Int32 Day = Convert.ToInt32(Words[2], NmeaCulture);
                     Int32 Month = Convert.ToInt32(Words[3], NmeaCulture);
@@ -125,7 +125,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					int Day = Convert.ToInt32(Words[2].Substring(0, 2), NmeaCulture);
 					int Month = Convert.ToInt32(Words[2].Substring(2, 2), NmeaCulture);
@@ -143,12 +143,12 @@ namespace FenbeRex.Gps
 			}
 			if(WordCount > 6 && Words[3].Length != 0 && Words[4].Length != 0 && Words[5].Length != 0 && Words[6].Length != 0)
 			{
-				double Easting = double.Parse(Words[3], NmeaCulture);
-				double Northing = double.Parse(Words[5], NmeaCulture);
-				string ZoneString = FenbeRex.Gps.Receiver.CurrentPosition.Longitude.UtmZoneNumber.ToString() + FenbeRex.Gps.Receiver.CurrentPosition.Latitude.UtmZoneLetter;				
-				UtmPosition UtmPosition = new UtmPosition(ZoneString, Easting, Northing);
 				try
 				{
+					double Easting = double.Parse(Words[3], NmeaCulture);
+					double Northing = double.Parse(Words[5], NmeaCulture);
+					string ZoneString = FenbeRex.Gps.Receiver.CurrentPosition.Longitude.UtmZoneNumber.ToString() + FenbeRex.Gps.Receiver.CurrentPosition.Latitude.UtmZoneLetter;				
+					UtmPosition UtmPosition = new UtmPosition(ZoneString, Easting, Northing);
 					if(UtmPositionReceived != null) UtmPositionReceived(this, new UtmPositionEventArgs(UtmPosition));
 				}
 				catch (Exception ex)
@@ -275,7 +275,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					int Day = Convert.ToInt32(Words[2].Substring(0, 2), NmeaCulture);
 					int Month = Convert.ToInt32(Words[2].Substring(2, 2), NmeaCulture);
@@ -293,12 +293,12 @@ namespace FenbeRex.Gps
 			}
 			if(WordCount > 6 && Words[3].Length != 0 && Words[4].Length != 0 && Words[5].Length != 0 && Words[6].Length != 0)
 			{
-				double Easting = double.Parse(Words[3], NmeaCulture);
-				double Northing = double.Parse(Words[5], NmeaCulture);
-				string ZoneString = FenbeRex.Gps.Receiver.CurrentPosition.Longitude.UtmZoneNumber.ToString() + FenbeRex.Gps.Receiver.CurrentPosition.Latitude.UtmZoneLetter;				
-				UtmPosition UtmPosition = new UtmPosition(ZoneString, Easting, Northing);
 				try
 				{
+					double Easting = double.Parse(Words[3], NmeaCulture);
+					double Northing = double.Parse(Words[5], NmeaCulture);
+					string ZoneString = FenbeRex.Gps.Receiver.CurrentPosition.Longitude.UtmZoneNumber.ToString() + FenbeRex.Gps.Receiver.CurrentPosition.Latitude.UtmZoneLetter;				
+					UtmPosition UtmPosition = new UtmPosition(ZoneString, Easting, Northing);
 					if(UtmPositionReceived != null) UtmPositionReceived(this, new UtmPositionEventArgs(UtmPosition));
 				}
 				catch (Exception ex)
@@ -570,12 +570,12 @@ namespace FenbeRex.Gps
 						case "E":
 							Longitude MagneticVariationEast = new Longitude(double.Parse(Words[4], NmeaCulture));
 							if(MagneticVariationChanged != null) MagneticVariationChanged(this, new LongitudeEventArgs(MagneticVariationEast));
-							Corrected -= this.Receiver.MagneticVariation.DecimalDegrees;
+							Corrected += MagneticVariationEast.DecimalDegrees;
 							break;
 						case "W":
 							Longitude MagneticVariationWest = new Longitude(-double.Parse(Words[4], NmeaCulture));
 							if(MagneticVariationChanged != null) MagneticVariationChanged(this, new LongitudeEventArgs(MagneticVariationWest));
-							Corrected += this.Receiver.MagneticVariation.DecimalDegrees;
+							Corrected += MagneticVariationWest.DecimalDegrees;
 							break;
 					}
 
@@ -805,7 +805,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					int Day = Convert.ToInt32(Words[2].Substring(0, 2), NmeaCulture);
 					int Month = Convert.ToInt32(Words[2].Substring(2, 2), NmeaCulture);
@@ -948,7 +948,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					int Day = Convert.ToInt32(Words[2].Substring(0, 2), NmeaCulture);
 					int Month = Convert.ToInt32(Words[2].Substring(2, 2), NmeaCulture);
@@ -1076,7 +1076,7 @@ namespace FenbeRex.Gps
 					int Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = int.Parse(Words[1].Substring(7), NmeaCulture);
+						Millisecond = int.Parse(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					DateTime Now = DateTime.Now.ToUniversalTime();
 					UtcDateTime = new DateTime(Now.Year, Now.Month, Now.Day, Hour, Minute, Second, Millisecond);
@@ -1475,7 +1475,7 @@ namespace FenbeRex.Gps
 				return true;
 			}
 			
-			if(UnrecognizedSentenceReceived != null) UnrecognizedSentenceReceived(this, new SentenceEventArgs(sentence, SentenceType.Recognized));
+			if(UnrecognizedSentenceReceived != null) UnrecognizedSentenceReceived(this, new SentenceEventArgs(sentence, SentenceType.Unrecognized));
 			return false;
 		}
 		private bool ParseGPGSA(string sentence)
@@ -1717,7 +1717,7 @@ namespace FenbeRex.Gps
 					}
 					if(Words[5].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[5].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[5].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					DateTime Now = DateTime.Now.ToUniversalTime();
 					if(UtcDateTimeChanged != null) UtcDateTimeChanged(this, new DateTimeEventArgs(new DateTime(Now.Year, Now.Month, Now.Day, Hour, Minute, Second, Millisecond)));
@@ -1880,7 +1880,7 @@ namespace FenbeRex.Gps
 					Int32 Millisecond = 0;
 					if(Words[1].Length > 7)
 					{
-						Millisecond = Convert.ToInt32(Words[1].Substring(7), NmeaCulture);
+						Millisecond = Convert.ToInt32(Words[1].Substring(7).PadRight(3, '0').Substring(0, 3), NmeaCulture);
 					}
 					DateTime Now = DateTime.Now.ToUniversalTime();
 					if(UtcDateTimeChanged != null) UtcDateTimeChanged(this, new DateTimeEventArgs(new DateTime(Now.Year, Now.Month, Now.Day, Hour, Minute, Second, Millisecond)));

@@ -164,7 +164,10 @@ namespace FenbeRex.Gps
 			}
 		}
 
-		/// <summary>Reads the port on a thread of its own and raises DataReceived with each block read.</summary>
+		/// <summary>
+		/// Reads the port on a thread of its own and raises DataReceived with each block read.  When the
+		/// device goes away or a read fails, the port is closed (raising Disconnected) so that it can be opened again.
+		/// </summary>
 		private void ReadData()
 		{
 			FileStream stream = pReadStream;
@@ -187,6 +190,8 @@ namespace FenbeRex.Gps
 			catch (ObjectDisposedException)
 			{
 			}
+			if (stream == pReadStream)
+				Close();
 		}
 
 		public void Write(byte[] buffer)

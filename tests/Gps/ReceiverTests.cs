@@ -195,6 +195,13 @@ namespace Tests.Gps
 			Dictionary<string, object> saved = key.GetValueNames().ToDictionary(name => name, name => key.GetValue(name));
 			try
 			{
+				// a driver the scan can't read a port from fails that detection, but not the next one
+				Registry.LocalMachine.CreateSubKey(@"Drivers\Active\GpsTest").SetValue("Key", @"Drivers\BuiltIn\BlueTooth");
+				Registry.LocalMachine.CreateSubKey(@"Drivers\Active\GpsTest").SetValue("Name", "BTD0:");
+				using (AnswerTrial("Continue"))
+					Assert.ThrowsAny<Exception>(() => DeviceSettingsDetector.Detect());
+				Registry.LocalMachine.DeleteSubKeyTree("Drivers");
+
 				using (AnswerTrial("Continue"))
 					DeviceSettingsDetector.Detect();
 
@@ -205,6 +212,7 @@ namespace Tests.Gps
 			}
 			finally
 			{
+				Registry.LocalMachine.DeleteSubKeyTree("Drivers", false);
 				key = Registry.LocalMachine.CreateSubKey(DetectedKey);
 				foreach (string name in key.GetValueNames())
 					key.DeleteValue(name);
@@ -311,6 +319,47 @@ namespace Tests.Gps
 
 			WaitFor(() => positions.Count == 1);
 			Assert.Equal(40, positions[0].Longitude.DecimalDegrees, 6);
+		}
+
+		[Fact]
+		public void AHeadingTakesAnEasterlyVariationAsPlusAndAWesterlyAsMinus()
+		{
+			Receiver receiver = StartReceiverOnOwnLine();
+			List<double> bearings = new List<double>();
+			receiver.BearingChanged += (s, e) => bearings.Add(e.Azimuth.DecimalDegrees);
+
+			Send(Sentence("HCHDG,100.0,,,10.0,E"));
+			Send(Sentence("HCHDG,100.0,,,10.0,W"));
+
+			WaitFor(() => bearings.Count == 2);
+			Assert.Equal(new[] { 110.0, 90.0 }, bearings);
+		}
+
+		[Fact]
+		public void TheFractionOfTheSecondIsReadAsTenthsAndHundredths()
+		{
+			Receiver receiver = StartReceiverOnOwnLine();
+			List<int> milliseconds = new List<int>();
+			receiver.UtcDateTimeChanged += (s, e) => milliseconds.Add(e.DateTime.Millisecond);
+
+			Send(Sentence("GPGLL,3000.000,N,04000.000,E,120001.5"));
+			Send(Sentence("GPGLL,3000.000,N,04000.000,E,120002.25"));
+
+			WaitFor(() => milliseconds.Count == 2);
+			Assert.Equal(new[] { 500, 250 }, milliseconds);
+		}
+
+		[Fact]
+		public void AnUnpluggedDeviceDisconnectsThePort()
+		{
+			Receiver receiver = StartReceiverOnOwnLine();
+			bool disconnected = false;
+			receiver.Disconnected += (s, e) => disconnected = true;
+
+			close(mLine);
+			mLine = -1;
+
+			WaitFor(() => disconnected);
 		}
 	}
 }
