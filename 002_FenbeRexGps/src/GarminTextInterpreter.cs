@@ -168,6 +168,14 @@ namespace FenbeRex.Gps
                                 BearingChanged(this, new AzimuthEventArgs(bearing));
                             }
 						}
+						else if (northSouthSpeed != 0)
+						{
+							Azimuth bearing = new Azimuth(northSouthSpeed > 0 ? 0.0 : 180.0);
+                            if (BearingChanged != null)
+                            {
+                                BearingChanged(this, new AzimuthEventArgs(bearing));
+                            }
+						}
 					}
 					catch (Exception ex)
 					{
@@ -249,7 +257,7 @@ namespace FenbeRex.Gps
 		public ProtocolMarker GetRecognizedPosition(byte[] data)
 		{
 			string marker = "@" + DateTime.Now.Year.ToString(CultureInfo.InvariantCulture).Substring(2, 2);
-			return new ProtocolMarker(this, Protocol.Nmea, Encoding.ASCII.GetString(data, 0, data.Length).IndexOf(marker));
+			return new ProtocolMarker(this, Protocol.GarminText, Encoding.ASCII.GetString(data, 0, data.Length).IndexOf(marker));
 		}
 
 		public void Stop()
