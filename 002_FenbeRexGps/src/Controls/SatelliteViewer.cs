@@ -33,6 +33,8 @@ namespace FenbeRex.Gps.Controls
 				oModerateSignalBrush.Dispose();
 				oGoodSignalOutlinePen.Dispose();
 				oGoodSignalBrush.Dispose();
+				if (OffScreenBitmap != null)
+					OffScreenBitmap.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -377,6 +379,7 @@ namespace FenbeRex.Gps.Controls
 				if (oNoSignalFillColor.Equals(value))
 					return;
 				oNoSignalFillColor = value;
+				oNoSignalBrush.Dispose();
 				oNoSignalBrush = new System.Drawing.SolidBrush(oNoSignalFillColor);
 				this.Invalidate();
 			}
@@ -414,6 +417,7 @@ namespace FenbeRex.Gps.Controls
 				if (oNoSignalOutlineColor.Equals(value))
 					return;
 				oNoSignalOutlineColor = value;
+				oNoSignalOutlinePen.Dispose();
 				oNoSignalOutlinePen = new System.Drawing.Pen(oNoSignalOutlineColor);
 				this.Invalidate();
 			}
@@ -434,6 +438,7 @@ namespace FenbeRex.Gps.Controls
 				if (oBearingArrowColor.Equals(value))
 					return;
 				oBearingArrowColor = value;
+				oBearingArrowPen.Dispose();
 				oBearingArrowPen = new System.Drawing.Pen(oBearingArrowColor);
 				this.Invalidate();
 			}
@@ -454,6 +459,7 @@ namespace FenbeRex.Gps.Controls
 				if (oBearingLineColor.Equals(value))
 					return;
 				oBearingLineColor = value;
+				oBearingLinePen.Dispose();
 				oBearingLinePen = new System.Drawing.Pen(oBearingLineColor);
 				this.Invalidate();
 			}
@@ -474,6 +480,7 @@ namespace FenbeRex.Gps.Controls
 				if (oCompassOutlineColor.Equals(value))
 					return;
 				oCompassOutlineColor = value;
+				oCompassOutlinePen.Dispose();
 				oCompassOutlinePen = new System.Drawing.Pen(oCompassOutlineColor);
 				this.Invalidate();
 			}
@@ -494,6 +501,7 @@ namespace FenbeRex.Gps.Controls
 				if (oCompassColor.Equals(value))
 					return;
 				oCompassColor = value;
+				oCompassBrush.Dispose();
 				oCompassBrush = new System.Drawing.SolidBrush(CompassColor);
 				this.Invalidate();
 			}
@@ -514,6 +522,7 @@ namespace FenbeRex.Gps.Controls
 				if (oPseudoRandomCodeColor.Equals(value))
 					return;
 				oPseudoRandomCodeColor = value;
+				oPrcBrush.Dispose();
 				oPrcBrush = new System.Drawing.SolidBrush(PseudoRandomCodeColor);
 				this.Invalidate();
 			}
@@ -534,6 +543,7 @@ namespace FenbeRex.Gps.Controls
 				if (oPoorSignalFillColor.Equals(value))
 					return;
 				oPoorSignalFillColor = value;
+				oPoorSignalBrush.Dispose();
 				oPoorSignalBrush = new System.Drawing.SolidBrush(oPoorSignalFillColor);
 				this.Invalidate();
 			}
@@ -554,6 +564,7 @@ namespace FenbeRex.Gps.Controls
 				if (oPoorSignalOutlineColor.Equals(value))
 					return;
 				oPoorSignalOutlineColor = value;
+				oPoorSignalOutlinePen.Dispose();
 				oPoorSignalOutlinePen = new System.Drawing.Pen(oPoorSignalOutlineColor);
 				this.Invalidate();
 			}
@@ -574,6 +585,7 @@ namespace FenbeRex.Gps.Controls
 				if (oModerateSignalFillColor.Equals(value))
 					return;
 				oModerateSignalFillColor = value;
+				oModerateSignalBrush.Dispose();
 				oModerateSignalBrush = new System.Drawing.SolidBrush(oModerateSignalFillColor);
 				this.Invalidate();
 			}
@@ -594,6 +606,7 @@ namespace FenbeRex.Gps.Controls
 				if (oModerateSignalOutlineColor.Equals(value))
 					return;
 				oModerateSignalOutlineColor = value;
+				oModerateSignalOutlinePen.Dispose();
 				oModerateSignalOutlinePen = new System.Drawing.Pen(oModerateSignalOutlineColor);
 				this.Invalidate();
 			}
@@ -614,6 +627,7 @@ namespace FenbeRex.Gps.Controls
 				if (oGoodSignalFillColor.Equals(value))
 					return;
 				oGoodSignalFillColor = value;
+				oGoodSignalBrush.Dispose();
 				oGoodSignalBrush = new System.Drawing.SolidBrush(oGoodSignalFillColor);
 				this.Invalidate();
 			}
@@ -634,6 +648,7 @@ namespace FenbeRex.Gps.Controls
 				if (oGoodSignalOutlineColor.Equals(value))
 					return;
 				oGoodSignalOutlineColor = value;
+				oGoodSignalOutlinePen.Dispose();
 				oGoodSignalOutlinePen = new System.Drawing.Pen(oGoodSignalOutlineColor);
 				this.Invalidate();
 			}
@@ -654,6 +669,7 @@ namespace FenbeRex.Gps.Controls
 				if (oFixLineColor.Equals(value))
 					return;
 				oFixLineColor = value;
+				oFixLinePen.Dispose();
 				oFixLinePen = new System.Drawing.Pen(oFixLineColor);
 				this.Invalidate();
 			}
@@ -669,6 +685,18 @@ namespace FenbeRex.Gps.Controls
 			}
 			set
 			{
+				if (oReceiver != null)
+				{
+					oReceiver.Connected -= new System.EventHandler(SatelliteViewer_NeedRedraw);
+					oReceiver.Disconnected -= new System.EventHandler(SatelliteViewer_NeedRedraw);
+					oReceiver.SatelliteAzimuthChanged -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteAzimuthChanged);
+					oReceiver.SatelliteElevationChanged -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteAzimuthChanged);
+					oReceiver.SatelliteFixLost -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
+					oReceiver.SatelliteFixObtained -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
+					oReceiver.SatellitePseudoRandomCodeChanged -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
+					oReceiver.SatelliteSignalToNoiseRatioChanged -= new FenbeRex.Gps.SatelliteEventHandler(oReceiver_SatelliteChanged);
+					oReceiver.BearingChanged -= new FenbeRex.Gps.AzimuthEventHandler(oReceiver_BearingChanged);
+				}
 				oReceiver = value;
 				if (value == null)
 					return;
@@ -707,6 +735,8 @@ namespace FenbeRex.Gps.Controls
 
 				if (ClientSize.Width > 0 & ClientSize.Height > 0)
 				{
+					if (OffScreenBitmap != null)
+						OffScreenBitmap.Dispose();
 					OffScreenBitmap = new System.Drawing.Bitmap(ClientSize.Width, ClientSize.Height);
 					Invalidate();
 				}
@@ -877,6 +907,7 @@ namespace FenbeRex.Gps.Controls
 			{
 				OnPaintAdornments(new System.Windows.Forms.PaintEventArgs(gfDC, e.ClipRectangle));
 				e.Graphics.DrawImage(OffScreenBitmap, 0, 0);
+				gfDC.Dispose();
 				return;
 			}
 
@@ -979,6 +1010,7 @@ namespace FenbeRex.Gps.Controls
 			}
 			OnPaintAdornments(new System.Windows.Forms.PaintEventArgs(gfDC, e.ClipRectangle));
 			e.Graphics.DrawImage(OffScreenBitmap, 0, 0);
+			gfDC.Dispose();
 		}
 
 		private void SatelliteViewer_NeedRedraw(object Sender, System.EventArgs e)
