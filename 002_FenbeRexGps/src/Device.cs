@@ -125,7 +125,7 @@ namespace FenbeRex.Gps
 		private PositionVelocityTimeType pPositionVelocityTimeType;
 		private DeviceCommandProtocol pDeviceCommandProtocol;
 		private WaypointFeatures pWaypointFeatures;
-		private static Datum pDatum = Geodesy.GetDatum(DatumType.Wgs1984);
+		private Datum pDatum = Geodesy.GetDatum(DatumType.Wgs1984);
 		private Receiver pReceiver;
 		private bool pSupportsPositionVelocityTime;
 		private bool pIsTimeoutEnabled;
@@ -326,7 +326,7 @@ namespace FenbeRex.Gps
 
 		public bool Equals(string value)
 		{
-			return pName.ToUpper(CultureInfo.InvariantCulture) == value;
+			return string.Equals(pName, value, StringComparison.OrdinalIgnoreCase);
 		}
 
 		public bool Equals(DeviceType value)
@@ -769,12 +769,16 @@ namespace FenbeRex.Gps
 				case WaypointType.Garmin101:
 					return GetNames(typeof(WaypointSymbolGarmin8Bit));
 				case WaypointType.Garmin103:
+				case WaypointType.Garmin107:
 					return GetNames(typeof(WaypointSymbolGarmin103));
 				case WaypointType.Garmin102:
 				case WaypointType.Garmin104:
 				case WaypointType.Garmin105:
 				case WaypointType.Garmin106:
 				case WaypointType.Garmin108:
+				case WaypointType.Garmin109:
+				case WaypointType.Garmin154:
+				case WaypointType.Garmin155:
 					return GetNames(typeof(WaypointSymbolGarmin16Bit));
 				default:
 					returnArray[0] = "(Unknown)";
@@ -1625,6 +1629,12 @@ namespace FenbeRex.Gps
 			{
 				SerialPort.Dispose();
 			}
+			DeviceSettingsDetector.DeviceDetected -= DeviceSettingsDetector_DeviceDetected;
+			DeviceSettingsDetector.DeviceDetectionAttempted -= DeviceSettingsDetector_DeviceDetectionAttempted;
+			DeviceSettingsDetector.DeviceDetectionCancelled -= DeviceSettingsDetector_DeviceDetectionCancelled;
+			DeviceSettingsDetector.DeviceDetectionCompleted -= DeviceSettingsDetector_DeviceDetectionCompleted;
+			DeviceSettingsDetector.DeviceDetectionAttemptFailed -= DeviceSettingsDetector_DeviceDetectionAttemptFailed;
+			DeviceSettingsDetector.DeviceDetectionStarted -= DeviceSettingsDetector_DeviceDetectionStarted;
 			System.GC.SuppressFinalize(this);
 
 		}

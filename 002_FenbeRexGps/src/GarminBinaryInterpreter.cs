@@ -96,13 +96,14 @@ namespace FenbeRex.Gps {
                     this.WaitForResponseThread.Start();
                     if (!this.WaitForResponseThread.Join(millisecondsTimeout)) {
                         this.IsWaitingForResponse = false;
+                        return false;
                     }
                 }
                 catch (Exception ex) {
                     throw new GpsException(@"Error while starting a thread which waits for a response from a Garmin® device.", ex);
                 }
             }
-            return false;
+            return true;
         }
 
         public bool ParsePacket(byte[] data, bool parsePartial) {
@@ -793,7 +794,8 @@ namespace FenbeRex.Gps {
                     this.Receiver.Device.SetName(System.Text.Encoding.ASCII.GetString(data, index, stringEnd - index));
                 }
 
-                int id = data[3];
+                index = 3;
+                int id = GetInt(data, ref index);
                 this.Receiver.Device.SetGarminProductID(id);
 
                 CommandAcknowledge(GarminRecordType.ProductData);
@@ -826,7 +828,7 @@ namespace FenbeRex.Gps {
                 int ProtocolCount = Convert.ToInt32(Math.Floor((double)(data[2] / 3)));
 
                 int index = 0;
-                int protocolType = 3;
+                int protocolType = 0;
 
                 int i;
                 for (i = 1; i <= ProtocolCount; i++) {
@@ -1233,7 +1235,7 @@ namespace FenbeRex.Gps {
                         this.SentenceReceived(this, new SentenceEventArgs(@"(Garmin binary waypoint information)", SentenceType.Recognized));
                     }
 
-                    if (this.WaypointDownloaded != null) {
+                    if (this.WaypointDownloaded != null && located) {
                         this.WaypointDownloaded(this, new WaypointEventArgs(this.CurrentWaypoint));
                     }
                 }
@@ -1551,7 +1553,7 @@ namespace FenbeRex.Gps {
                 // link:string
 
                 int index = 3;
-                int identIndex = 15;
+                int identIndex = 27;
 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref identIndex));
                 waypoint.SetGarminD106Class(GetByte(data, ref index)); //class - byte 
@@ -1708,7 +1710,7 @@ namespace FenbeRex.Gps {
 
             try {
                 int index = 3;
-                int identIndex = 51;
+                int identIndex = 55;
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref identIndex));
 
                 GetByte(data, ref index); // unused - byte
@@ -2261,12 +2263,17 @@ namespace FenbeRex.Gps {
                         break;
                     }
                     if (sENTENCEEND != sENTENCEMID + 1) {
-                        while (sENTENCEEND == sENTENCEMID + 1 & sENTENCEEND != -1) {
-                            sENTENCEMID = IndexOf(data, sENTENCEMID + 1, DLE);
+                        while (sENTENCEEND != sENTENCEMID + 1 & sENTENCEEND != -1) {
+                            // Step over a stuffed DLE (DLE DLE) of the size, data or checksum
+                            sENTENCEMID = IndexOf(data, sENTENCEMID + (data[sENTENCEMID + 1] == DLE ? 2 : 1), DLE);
                             if (sENTENCEMID == -1) {
                                 break;
                             }
                             sENTENCEEND = IndexOf(data, sENTENCEMID, ETX);
+                        }
+                        if (sENTENCEMID == -1 || sENTENCEEND == -1) {
+                            // Stop parsing if the end of the packet is not found
+                            break;
                         }
                     }
                     // Length of array data to copy

@@ -188,7 +188,7 @@ namespace FenbeRex.Gps {
                 packet = AddSemicircle(packet);                                                         // Lat/long
                 packet = AddLongWord(packet, 0);                                                        // Country
                 packet = AddPaddedString(packet, this.Description, 40);                                 // Note: Garmin 100 Series limits comment to 40 characters
-                packet = AddByte(packet, GetGarminSymbol8Bit());                                        // Symbol
+                packet = AddByte(packet, GetGarminD103Symbol());                                        // Symbol (D103 values)
                 packet = AddByte(packet, GetGarminD103DisplayMode());                                   // Display mode
                 packet = AddFloat(packet, 0);                                                           // Altitude (unused)
                 packet = AddByte(packet, GetGarminD107Color());                                         // Color
@@ -245,7 +245,7 @@ namespace FenbeRex.Gps {
                 packet = AddBytes(packet, head);
                 packet = AddByte(packet, System.Convert.ToByte(waypointPacket.Length));
                 packet = AddBytes(packet, waypointPacket);
-                packet = AddByte(packet, GarminBinaryInterpreter.Checksum(packet));
+                packet = AddByte(packet, GarminBinaryInterpreter.Checksum(AddByte(packet, 0x00)));      // the checksum sums up to the byte before its own place
                 packet = AddBytes(packet, tail);
 
                 return packet;
@@ -259,8 +259,7 @@ namespace FenbeRex.Gps {
                     case WaypointClass.MapAddress :
                     case WaypointClass.MapLabel :
                     case WaypointClass.MapLine :
-                            byte[] mapPointSubClass = new byte[19];
-                            Array.Copy(SubClass, 0, mapPointSubClass, 0, 18);
+                            byte[] mapPointSubClass = AddBytes(null, SubClass, 18);
                             return mapPointSubClass;
 
                     default:
@@ -310,6 +309,9 @@ namespace FenbeRex.Gps {
             }
 
             private byte[] AddBytes(byte[] packet, byte[] value, int maxBytes) {
+                byte[] field = new byte[maxBytes];                                                      // exactly maxBytes long
+                if (value != null) Array.Copy(value, field, Math.Min(value.Length, maxBytes));
+                value = field;
                 byte[] original = packet;
                 if (packet == null) return value;
 
@@ -369,7 +371,7 @@ namespace FenbeRex.Gps {
 
                 packet = AddByte(packet, 0x01);
                 packet = AddByte(packet, GetGarminD108Class());                                         // Class
-                packet = AddByte(packet, System.Convert.ToByte(GetGarminD103DisplayMode() * System.Math.Pow(2,5) + GetGarminD108Color()));    // Display mode + color
+                packet = AddByte(packet, System.Convert.ToByte(GetGarminD103DisplayMode() * System.Math.Pow(2,5) + (GetGarminD108Color() & 0x1F)));    // Display mode + color
                 packet = AddByte(packet, 0x70);                                                         // Data option flag
                 packet = AddInt(packet, GetGarminSymbol16Bit());                                        // Symbol
                 packet = AddBytes(packet, GetGarminD108SubClass());                                     // Subclass
@@ -421,7 +423,7 @@ namespace FenbeRex.Gps {
                 packet = AddPaddedString(packet, this.Country, 2);                                      // Country code
                 packet = AddByte(packet, GetGarminD150Class());                                         // Waypoint class
                 packet = AddSemicircle(packet);                                                         // Lat/long
-                packet = AddFloat(packet, System.Convert.ToDouble(this.Altitude.ToMeters().Value));     // Altitude
+                packet = AddInt(packet, (int)this.Altitude.ToMeters().Value);                           // Altitude
                 packet = AddPaddedString(packet, this.City, 24);                                        // City
                 packet = AddPaddedString(packet, this.State, 2);                                        // State
                 packet = AddPaddedString(packet, this.Facility, 30);                                    // Facility name
@@ -511,7 +513,7 @@ namespace FenbeRex.Gps {
                         return 0x00;
                     case WaypointClass.AviationIntersection :
                         return 0x01;
-                    case WaypointClass.AviationAirportNdb :
+                    case WaypointClass.AviationNdb :
                         return 0x02;
                     case WaypointClass.AviationVor :
                         return 0x03;
@@ -521,6 +523,8 @@ namespace FenbeRex.Gps {
                         return 0x05;
                     case WaypointClass.AviationAirportIntersection :
                         return 0x06;
+                    case WaypointClass.AviationAirportNdb :
+                        return 0x07;
                     case WaypointClass.Locked :
                         return 0x09;
                     default :
@@ -2441,7 +2445,7 @@ namespace FenbeRex.Gps {
             }
 
             internal void SetGarminD109Color(byte value) {
-                this.SetGarminD108Color(value & 31);
+                this.SetGarminD108Color((value & 31) == 31 ? 255 : value & 31);        // 31 is the default colour
             }
 
             internal void SetGarminD109DisplayMode(byte value) {
@@ -2453,52 +2457,52 @@ namespace FenbeRex.Gps {
                     case 255:
                         this.Color = WaypointColor.Default;
                         break;
-                    case 1:
+                    case 0:
                         this.Color = WaypointColor.Black;
                         break;
-                    case 2:
+                    case 1:
                         this.Color = WaypointColor.DarkRed;
                         break;
-                    case 3:
+                    case 2:
                         this.Color = WaypointColor.DarkGreen;
                         break;
-                    case 4:
+                    case 3:
                         this.Color = WaypointColor.DarkYellow;
                         break;
-                    case 5:
+                    case 4:
                         this.Color = WaypointColor.DarkBlue;
                         break;
-                    case 6:
+                    case 5:
                         this.Color = WaypointColor.DarkMagenta;
                         break;
-                    case 7:
+                    case 6:
                         this.Color = WaypointColor.DarkCyan;
                         break;
-                    case 8:
+                    case 7:
                         this.Color = WaypointColor.LightGray;
                         break;
-                    case 9:
+                    case 8:
                         this.Color = WaypointColor.DarkGray;
                         break;
-                    case 10:
+                    case 9:
                         this.Color = WaypointColor.Red;
                         break;
-                    case 11:
+                    case 10:
                         this.Color = WaypointColor.Green;
                         break;
-                    case 12:
+                    case 11:
                         this.Color = WaypointColor.Yellow;
                         break;
-                    case 13:
+                    case 12:
                         this.Color = WaypointColor.Blue;
                         break;
-                    case 14:
+                    case 13:
                         this.Color = WaypointColor.Magenta;
                         break;
-                    case 15:
+                    case 14:
                         this.Color = WaypointColor.Cyan;
                         break;
-                    case 16:
+                    case 15:
                         this.Color = WaypointColor.White;
                         break;
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using FenbeRex.Gps;
 using Xunit;
 
@@ -63,7 +64,8 @@ namespace Tests.Gps
 		[Fact]
 		public void DownloadsTheWaypointsOfTheDevice()
 		{
-			Receiver receiver = StartGarmin("", "HOME,52.516300,13.377700,Brandenburg Gate", "DOCK,-33.856800,151.215300,Sydney");
+			// MARK's record holds a stuffed DLE (in its latitude) and later a byte equal to ETX (in its longitude).
+			Receiver receiver = StartGarmin("", "HOME,52.516300,13.377700,Brandenburg Gate", "DOCK,-33.856800,151.215300,Sydney", "MARK,48.005320,2.005070,Field");
 			int begins = 0;
 			List<Waypoint> downloaded = new List<Waypoint>();
 			receiver.WaypointDownloadBegins += (s, e) => begins++;
@@ -73,8 +75,9 @@ namespace Tests.Gps
 			Download(receiver);
 
 			Assert.Equal(2, begins);
-			Assert.Equal(4, downloaded.Count);
-			Assert.Equal(new[] { "HOME", "DOCK" }, receiver.Waypoints.Cast<Waypoint>().Select(w => w.Name));
+			Assert.Equal(6, downloaded.Count);
+			Assert.Equal(new[] { "HOME", "DOCK", "MARK" }, receiver.Waypoints.Cast<Waypoint>().Select(w => w.Name));
+			Assert.Equal(2.00507, receiver.Waypoints[2].Longitude.DecimalDegrees, 5);
 			Waypoint dock = receiver.Waypoints[1];
 			Assert.Equal(-33.8568, dock.Latitude.DecimalDegrees, 5);
 			Assert.Equal(151.2153, dock.Longitude.DecimalDegrees, 5);
@@ -97,6 +100,45 @@ namespace Tests.Gps
 			Assert.Equal(2.2945, tower.Longitude.DecimalDegrees, 5);
 			Assert.Equal("Eiffel", tower.Description);
 			Assert.Equal(2, receiver.Waypoints.Count);
+		}
+
+		// The record the waypoint is written as for a device of this waypoint format (a WaypointType name), read by the receiver as if the device sent it.
+		static Waypoint ReadBack(Receiver receiver, string type, Waypoint written)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			typeof(Device).GetMethod("SetWaypointType", flags).Invoke(receiver.Device, new object[] { Enum.Parse(typeof(Device).Assembly.GetType("FenbeRex.Gps.WaypointType"), type) });
+			written.Device = receiver.Device;
+			byte[] packet = (byte[])typeof(Waypoint).GetMethod("GetGarminPacket", flags).Invoke(written, new object[] { receiver.Device });
+			object interpreter = typeof(Receiver).GetField("pGarminBinaryInterpreter", flags).GetValue(receiver);
+			lock (typeof(Receiver).GetField("pBufferLock", flags).GetValue(receiver))
+				interpreter.GetType().GetInterface("IGpsDataInterpreter").GetMethod("Parse").Invoke(interpreter, new object[] { packet, false });
+			Waypoint read = receiver.Waypoints.Cast<Waypoint>().SingleOrDefault(w => w.Name == written.Name);
+			Assert.True(read != null, type + ": " + written.Name + " not read back");
+			Assert.Equal(48.8584, read.Latitude.DecimalDegrees, 5);
+			return read;
+		}
+
+		[Fact]
+		public void ReadsBackTheWaypointRecordsItWrites()
+		{
+			Receiver receiver = StartGarmin("");
+			Position tower = new Position(new Latitude(48.8584), new Longitude(2.2945));
+
+			Assert.Equal("Eiffel", ReadBack(receiver, "Garmin100", new Waypoint(tower, "TOWER1", "Eiffel")).Description);
+			Assert.Equal(WaypointSymbol.House, ReadBack(receiver, "Garmin107", new Waypoint(tower, "TOWER2", "Eiffel", WaypointSymbol.House)).Symbol);
+			ReadBack(receiver, "Garmin106", new Waypoint(tower, "TOWER3"));
+			Waypoint map = ReadBack(receiver, "Garmin108", new Waypoint(tower, "TOWER4", "Eiffel", WaypointSymbol.Dot, WaypointColor.Red) { Class = WaypointClass.MapPoint });
+			Assert.Equal(WaypointColor.Red, map.Color);
+			Assert.Equal(WaypointClass.MapPoint, map.Class);
+			Assert.Equal("Eiffel", map.Description);
+			Waypoint shown = ReadBack(receiver, "Garmin109", new Waypoint(tower, "TOWER5", "Eiffel") { DisplayMode = WaypointDisplayMode.SymbolOnly });
+			Assert.Equal(WaypointDisplayMode.SymbolOnly, shown.DisplayMode);
+			Assert.Equal(WaypointColor.Default, shown.Color);
+			Assert.Equal("Eiffel", shown.Description);
+			Assert.Contains("Dot", receiver.Device.GetSymbols());
+			Waypoint high = ReadBack(receiver, "Garmin150", new Waypoint(tower, "TOWER6", "Eiffel") { Altitude = new Distance(330, DistanceUnit.Meters), City = "Paris" });
+			Assert.Equal(330, high.Altitude.ToMeters().Value);
+			Assert.Equal("Paris", high.City.Trim());
 		}
 
 		[Fact]
