@@ -243,9 +243,13 @@ namespace FenbeRex.Gps {
                 byte[] tail = { Constants.DLE, Constants.ETX };
 
                 packet = AddBytes(packet, head);
-                packet = AddByte(packet, System.Convert.ToByte(waypointPacket.Length));
-                packet = AddBytes(packet, waypointPacket);
-                packet = AddByte(packet, GarminBinaryInterpreter.Checksum(AddByte(packet, 0x00)));      // the checksum sums up to the byte before its own place
+                foreach (byte value in AddBytes(AddByte(null, System.Convert.ToByte(waypointPacket.Length)), waypointPacket)) {
+                    packet = AddByte(packet, value);
+                    if (value == Constants.DLE) packet = AddByte(packet, Constants.DLE);                // a DLE in the size or data is sent twice
+                }
+                byte checksum = GarminBinaryInterpreter.Checksum(AddByte(packet, 0x00));                // sums up to the byte before its own place, a doubled DLE once
+                packet = AddByte(packet, checksum);
+                if (checksum == Constants.DLE) packet = AddByte(packet, Constants.DLE);
                 packet = AddBytes(packet, tail);
 
                 return packet;

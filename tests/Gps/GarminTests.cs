@@ -93,13 +93,15 @@ namespace Tests.Gps
 			Waypoint waypoint = new Waypoint(new Position(new Latitude(48.8584), new Longitude(2.2945)), "TOWER", "Eiffel");
 
 			waypoint.Save(receiver.Device);
+			new Waypoint(new Position(new Latitude(50.64183), new Longitude(3.0573)), "LILLE", "a DLE and an ETX byte in its latitude").Save(receiver.Device);
 			Download(receiver);
 
 			Waypoint tower = receiver.Waypoints.Cast<Waypoint>().Single(w => w.Name == "TOWER");
 			Assert.Equal(48.8584, tower.Latitude.DecimalDegrees, 5);
 			Assert.Equal(2.2945, tower.Longitude.DecimalDegrees, 5);
 			Assert.Equal("Eiffel", tower.Description);
-			Assert.Equal(2, receiver.Waypoints.Count);
+			Assert.Equal(50.64183, receiver.Waypoints.Cast<Waypoint>().Single(w => w.Name == "LILLE").Latitude.DecimalDegrees, 5);
+			Assert.Equal(3, receiver.Waypoints.Count);
 		}
 
 		// The record the waypoint is written as for a device of this waypoint format (a WaypointType name), read by the receiver as if the device sent it.
