@@ -12,10 +12,7 @@ namespace Selmerix.DiveAssistant
 		/// ID of the object (-1 while it has none).
 		/// </summary>
 		protected int mID = -1;
-		/// <summary>
-		/// Set when a property was changed since load or save.
-		/// </summary>
-		protected bool isDirty = false;
+		private bool mIsDirty = false;
 		/// <summary>
 		/// Not yet in the database: doSave inserts it, and there is nothing to load.
 		/// </summary>
@@ -37,6 +34,24 @@ namespace Selmerix.DiveAssistant
 			mID = anID;
 			isNewObject = (anID == -1);
 			isLoaded = false;
+		}
+
+		/// <summary>
+		/// Set when a property was changed since load or save; setting it loads the object first, so a change
+		/// made before the first read is not overwritten by the load.
+		/// </summary>
+		protected bool isDirty
+		{
+			get
+			{
+				return mIsDirty;
+			}
+			set
+			{
+				if (value)
+					EnsureLoaded();
+				mIsDirty = value;
+			}
 		}
 
 		public int ID

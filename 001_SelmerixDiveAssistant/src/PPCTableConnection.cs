@@ -25,6 +25,9 @@ namespace Selmerix.DiveTables.PocketPC
 		{
 			Close();
 			bool isNew = !File.Exists(aFileName);
+			if (isNew)
+				using (SqlCeEngine engine = new SqlCeEngine("Data Source=" + aFileName))
+					engine.CreateDatabase();
 			mConnection = new SqlCeConnection("Data Source=" + aFileName);
 			mConnection.Open();
 			if (isNew)
@@ -129,7 +132,8 @@ namespace Selmerix.DiveTables.PocketPC
 
 		public static void setSetting(string aName, string aValue)
 		{
-			Execute("INSERT OR REPLACE INTO Settings (Name, Value) VALUES (@p0, @p1)", aName, aValue);
+			if (Execute("UPDATE Settings SET Value=@p1 WHERE Name=@p0", aName, aValue) == 0)
+				Execute("INSERT INTO Settings (Name, Value) VALUES (@p0, @p1)", aName, aValue);
 		}
 
 		#endregion

@@ -34,7 +34,7 @@ namespace Tests.DiveAssistant
 		}
 
 		[Fact]
-		public void ObjectLoadsOnceAndSaveInsertsThenUpdates()
+		public void ObjectLoadsOnceAndSaveInsertsThenUpdatesAChangeMadeBeforeTheFirstRead()
 		{
 			PPCDiver diver = new PPCDiver(-1);
 			diver.ProvideNewID(PPCDivers.getNextId());
@@ -49,6 +49,10 @@ namespace Tests.DiveAssistant
 			PPCTableConnection.Execute("UPDATE Diver SET DiverName='Changed'");
 			Assert.Equal("Annie", loaded.DiverName);
 			Assert.Equal("Changed", new PPCDiver(1).DiverName);
+			PPCDiver unread = new PPCDiver(1);
+			unread.DiverName = "Bea";
+			unread.Save();
+			Assert.Equal("Bea", new PPCDiver(1).DiverName);
 		}
 
 		[Fact]

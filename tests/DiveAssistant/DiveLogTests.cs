@@ -105,7 +105,7 @@ namespace Tests.DiveAssistant
 		}
 
 		[Fact]
-		public void CloneToDiverPutsTheCopyInTheOtherDiversLog()
+		public void CloneToDiverPutsTheCopyInTheOtherDiversLogAndWithNoDiveSelectedNone()
 		{
 			NewDive("Malta", new DateTime(2024, 5, 1));
 			PPCDiver anna = formMain.DiverList.getDiver(0);
@@ -117,6 +117,10 @@ namespace Tests.DiveAssistant
 			Select(Dives, 2, "Malta");
 			Call(log, "menuItemCloneDiver_Click", null, EventArgs.Empty);
 			Assert.Equal(new[] { "Bob" }, Items(Field<System.Windows.Forms.ComboBox>(log, "comboBoxDivers")));
+			Select(Dives, 2, "none");
+			Call(log, "buttonCloneDiverOK_Click", null, EventArgs.Empty);
+			Select(Dives, 2, "Malta");
+			Call(log, "menuItemCloneDiver_Click", null, EventArgs.Empty);
 			Call(log, "buttonCloneDiverOK_Click", null, EventArgs.Empty);
 			log.Close();
 			Restart();

@@ -173,7 +173,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			{
 				diveNo = int.Parse(this.textBoxDiveNo.Text);
 			}
-			catch (FormatException)
+			catch (Exception)
 			{
 				MessageBox.Show("Please enter the dive number.");
 				return;

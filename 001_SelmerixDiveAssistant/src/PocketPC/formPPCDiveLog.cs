@@ -359,6 +359,7 @@ namespace Selmerix.DiveAssistant.PocketPC
             this.vScrollBarForm.Maximum = 91;
             this.vScrollBarForm.Size = new System.Drawing.Size(13, 160);
             this.vScrollBarForm.Visible = false;
+            this.vScrollBarForm.ValueChanged += new System.EventHandler(this.vScrollBarForm_ValueChanged);
             // 
             // label21
             // 
@@ -666,6 +667,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 				catch(Exception ex)
 				{
 					Console.WriteLine(ex.ToString());
+					MessageBox.Show("The dive could not be cloned.");
 				}
 			}
 		}
@@ -721,6 +723,11 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 		}
 
+		private void vScrollBarForm_ValueChanged(object sender, System.EventArgs e)
+		{
+			this.panelScroll.Top = -1 * this.vScrollBarForm.Value;
+		}
+
         private void menuItemStatistics_Click(object sender, System.EventArgs e)
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -751,20 +758,23 @@ namespace Selmerix.DiveAssistant.PocketPC
 
 		private void buttonCloneDiverOK_Click(object sender, System.EventArgs e)
 		{
-			int selIdx = listViewDives.SelectedIndices[0];
-			ListViewItem lvItem = this.listViewDives.Items[selIdx];
-			int aId;
-			aId = int.Parse(lvItem.Text);
-			PPCDive oldDive = (PPCDive) formMain.DiveList.getIDDive(aId);					
-			PPCDive newDive;
-			for (int idx = 0; idx < formMain.DiverList.Count; idx++)
+			if (this.listViewDives.SelectedIndices.Count > 0)
 			{
-				PPCDiver tempDiver = (PPCDiver) formMain.DiverList.getDiver(idx);
-				if (tempDiver.DiverName == this.comboBoxDivers.Text)
+				int selIdx = listViewDives.SelectedIndices[0];
+				ListViewItem lvItem = this.listViewDives.Items[selIdx];
+				int aId;
+				aId = int.Parse(lvItem.Text);
+				PPCDive oldDive = (PPCDive) formMain.DiveList.getIDDive(aId);					
+				PPCDive newDive;
+				for (int idx = 0; idx < formMain.DiverList.Count; idx++)
 				{
-					newDive = oldDive.Duplicate();
-					newDive.DiverId = tempDiver.ID;
-					newDive.Save();
+					PPCDiver tempDiver = (PPCDiver) formMain.DiverList.getDiver(idx);
+					if (tempDiver.DiverName == this.comboBoxDivers.Text)
+					{
+						newDive = oldDive.Duplicate();
+						newDive.DiverId = tempDiver.ID;
+						newDive.Save();
+					}
 				}
 			}
 			this.panelCloneDiveDiver.Visible = false;

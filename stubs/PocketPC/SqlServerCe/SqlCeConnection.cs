@@ -14,11 +14,11 @@ namespace System.Data.SqlServerCe
 
 		public SqlCeConnection(string connectionString)
 		{
-			mConnection = new SqliteConnection(connectionString);
+			mConnection = new SqliteConnection(connectionString + ";FailIfMissing=True");
 		}
 
 		/// <summary>
-		/// Opens the database, creating the file if it does not exist.
+		/// Opens the database; a missing file fails, as on the device (SqlCeEngine.CreateDatabase makes one).
 		/// </summary>
 		public void Open()
 		{
