@@ -1668,6 +1668,7 @@ namespace FenbeRex.Gps
 		}
 		private void SerialPort_Disconnected(object sender, System.EventArgs e)
 		{
+			this.bEnabled = false;
 			if (Disconnected != null)
 			{
 				Disconnected(sender, e);

@@ -360,6 +360,7 @@ namespace Tests.Gps
 			mLine = -1;
 
 			WaitFor(() => disconnected);
+			Assert.False(receiver.Enabled);
 		}
 	}
 }

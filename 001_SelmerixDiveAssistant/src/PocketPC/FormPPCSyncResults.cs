@@ -115,6 +115,7 @@ namespace Selmerix.DiveAssistant.PocketPC {
             this.vScrollBarForm.Maximum  = 91;
             this.vScrollBarForm.Size     = new Size(13, 160);
             this.vScrollBarForm.Visible  = false;
+            this.vScrollBarForm.ValueChanged += new EventHandler(this.vScrollBarForm_ValueChanged);
 
             this.label21.Font      = new Font("Arial", 9.75f, FontStyle.Bold);
             this.label21.ForeColor = System.Drawing.Color.FromArgb(130, 152, 210);
@@ -190,6 +191,8 @@ namespace Selmerix.DiveAssistant.PocketPC {
                 this.vScrollBarForm.Visible = false;
             }
         }
+
+        private void vScrollBarForm_ValueChanged(object sender, EventArgs e) => this.panelScroll.Top = -1 * this.vScrollBarForm.Value;
 
         private void listViewSummary_ColumnClick(object sender, ColumnClickEventArgs e)
         {
