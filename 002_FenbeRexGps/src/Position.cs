@@ -162,7 +162,7 @@ namespace FenbeRex.Gps
             set
             {
                 if (pLatitude.Equals(value)) { return; }
-                if (pIsImmutable) { throw new InvalidOperationException("This position cannot be changed."); }
+                if (pIsImmutable) { throw new GpsException("This value is read-only and cannot be altered."); }
                 pLatitude = value;
                 try
                 {
@@ -185,7 +185,7 @@ namespace FenbeRex.Gps
             set 
             {
                 if (pLongitude.Equals(value)) { return; }
-                if (pIsImmutable) { throw new InvalidOperationException("This position cannot be changed."); }
+                if (pIsImmutable) { throw new GpsException("This value is read-only and cannot be altered."); }
                 pLongitude = value;
                 try
                 {
