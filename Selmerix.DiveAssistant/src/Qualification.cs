@@ -74,11 +74,11 @@ namespace Selmerix.DiveAssistant
 
 
 
-		public Qualification(int aDiverID)
+		public Qualification(int anID)
 
 		{
 
-			Construct(aDiverID);
+			Construct(anID);
 		}
 
 

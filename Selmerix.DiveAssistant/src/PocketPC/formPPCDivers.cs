@@ -49,7 +49,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 			catch(Exception e)    
 			{
-				Log.WriteLog("formPPPCDivers", "formPPCDivers", e.ToString());
+				Log.WriteLog("formPPCDivers", "formPPCDivers", e.ToString());
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 			catch(Exception)    
 			{
-				Log.WriteLog("formPPPCDivers", "formPPCDivers(Form aForm)", "Failed to initialise the class");
+				Log.WriteLog("formPPCDivers", "formPPCDivers(Form aForm)", "Failed to initialise the class");
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 			catch(Exception ex)    
 			{
-				Log.WriteLog("formPPPCDivers", "menuItemNew_Click", ex.ToString());
+				Log.WriteLog("formPPCDivers", "menuItemNew_Click", ex.ToString());
 			}
 		}
 
@@ -331,7 +331,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 			catch(Exception ex)    
 			{
-				Log.WriteLog("formPPPCDivers", "menuItemDelete_Click", ex.ToString());
+				Log.WriteLog("formPPCDivers", "menuItemDelete_Click", ex.ToString());
 			}
 		}
 
@@ -350,7 +350,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			}
 			catch(Exception ex)    
 			{
-				Log.WriteLog("formPPPCDivers", "formPPCDivers", ex.ToString());
+				Log.WriteLog("formPPCDivers", "formPPCDivers", ex.ToString());
 			}
 
 		}
@@ -365,7 +365,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 				{
 					System.Windows.Forms.ListViewItem LVItem;
 
-					PPCDiver Div = (PPCDiver) formMain.DiverList.getDiver(cnt);
+					PPCDiver Div = formMain.DiverList.getDiver(cnt);
 
 					LVItem = new System.Windows.Forms.ListViewItem(Div.ID.ToString());
 					if( formMain.DiverList.getCurrentDiver() == Div.ID)
@@ -480,7 +480,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 					diverId = int.Parse(LVItem.Text);
 					// diverId is now an argument to getIdDiver not the position in the arraylist
 
-					PPCDiver Div = ((PPCDiver) formMain.DiverList.getIdDiver(diverId));
+					PPCDiver Div = formMain.DiverList.getIdDiver(diverId);
 
 					if( formMain.fDiver == null)
 					{
@@ -502,7 +502,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 				}
 				catch(Exception ex)
 				{
-					Log.WriteLog("formPPCDivers", "menuItemUpdate_Clickc", ex.ToString());
+					Log.WriteLog("formPPCDivers", "menuItemUpdate_Click", ex.ToString());
 					System.Console.WriteLine(ex.ToString());
 				}
 			}
