@@ -320,7 +320,7 @@ namespace Selmerix.DiveAssistant.PocketPC
       comboBoxLocations.Items.Clear();
       for (int i = 0; i < formMain.LocationList.Count; i++)
       {
-        PPCLocation location = (PPCLocation)formMain.LocationList.getLocation(i);
+        PPCLocation location = formMain.LocationList.getLocation(i);
         if (location.location != null) comboBoxLocations.Items.Add(location.location);
       }	
     }
@@ -348,7 +348,7 @@ namespace Selmerix.DiveAssistant.PocketPC
       listViewDiveSites.Items.Clear();
       for (int i = 0; i < formMain.LocationList.Count; i++)
       {
-        PPCLocation location = (PPCLocation)formMain.LocationList.getLocation(i);
+        PPCLocation location = formMain.LocationList.getLocation(i);
         if (location.location == comboBoxLocations.Text)
         {
           for (int j = 0; j < location.DiveSitesCount; j++)
@@ -379,7 +379,7 @@ namespace Selmerix.DiveAssistant.PocketPC
       comboBoxPanelLocations.Items.Clear();
       for (int i = 0; i < formMain.LocationList.Count; i++)
       {
-        PPCLocation location = (PPCLocation)formMain.LocationList.getLocation(i);
+        PPCLocation location = formMain.LocationList.getLocation(i);
         comboBoxPanelLocations.Items.Add(location.location);
       }	
      
@@ -430,10 +430,10 @@ namespace Selmerix.DiveAssistant.PocketPC
       comboBoxPanelLocations.Items.Clear();
       for (int i = 0; i < formMain.LocationList.Count; i++)
       {
-        PPCLocation location = (PPCLocation)formMain.LocationList.getLocation(i);
+        PPCLocation location = formMain.LocationList.getLocation(i);
         comboBoxPanelLocations.Items.Add(location.location);
       }
-      PPCLocation loc = (PPCLocation)formMain.LocationList.getIDLocation(idLocation);
+      PPCLocation loc = formMain.LocationList.getIDLocation(idLocation);
       pDiveSite = loc.getIdDiveSite(idDiveSite);
       textBoxDiveSite.Text = pDiveSite.Name;
       textBoxDescription.Text = pDiveSite.Description;
@@ -454,7 +454,7 @@ namespace Selmerix.DiveAssistant.PocketPC
           int sel = listViewDiveSites.SelectedIndices[0];
           int idDiveSite = int.Parse(listViewDiveSites.Items[sel].Text);
           int idLocation = int.Parse(listViewDiveSites.Items[sel].SubItems[1].Text);
-          PPCLocation location = (PPCLocation)formMain.LocationList.getIDLocation(idLocation);
+          PPCLocation location = formMain.LocationList.getIDLocation(idLocation);
           location.DeleteDiveSite(idDiveSite);
           listViewDiveSites.Items.Remove(listViewDiveSites.Items[sel]);
           }
@@ -466,11 +466,11 @@ namespace Selmerix.DiveAssistant.PocketPC
       PPCLocation location = null;
       for (int i = 0; i < formMain.LocationList.Count; i++)
       {
-        PPCLocation loc = (PPCLocation)formMain.LocationList.getLocation(i);
+        PPCLocation loc = formMain.LocationList.getLocation(i);
         if (loc.location == comboBoxPanelLocations.Text) location = loc;
       }
       if (location == null) return;
-      PPCLocation oldLocation = (PPCLocation)formMain.LocationList.getIDLocation(pDiveSite.LocationId);
+      PPCLocation oldLocation = formMain.LocationList.getIDLocation(pDiveSite.LocationId);
       pDiveSite.LocationId = location.ID;
       pDiveSite.Name  = textBoxDiveSite.Text;
       pDiveSite.Description  = textBoxDescription.Text;
@@ -496,7 +496,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 
     private void buttonLocations_Click(object sender, System.EventArgs e)
     {
-      PPCDiver diver = (PPCDiver)formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
+      PPCDiver diver = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
       Cursor.Current = Cursors.WaitCursor;
       formPPCLocations fLocations;
       string currentLocation = comboBoxLocations.Text;

@@ -215,7 +215,6 @@ namespace Selmerix.DiveAssistant.PocketPC {
         private void listViewDetails_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             ColHeader colHeader = (ColHeader)this.listViewDetails.Columns[e.Column];
-            ColHeader colHeader2 = colHeader;
             this.columnDetails  = e.Column;
             colHeader.ascending = !colHeader.ascending;
             int count = this.listViewDetails.Items.Count;
@@ -223,7 +222,7 @@ namespace Selmerix.DiveAssistant.PocketPC {
             ArrayList arrayList = new ArrayList();
             for (int i = 0; i < count; i++)
                 arrayList.Add(new SortWrapper(this.listViewDetails.Items[i], e.Column));
-            arrayList.Sort(0, arrayList.Count, new SortWrapper.SortComparer(colHeader2.ascending));
+            arrayList.Sort(0, arrayList.Count, new SortWrapper.SortComparer(colHeader.ascending));
             this.listViewDetails.Items.Clear();
             for (int i = 0; i < count; i++)
                 this.listViewDetails.Items.Add(((SortWrapper)arrayList[i]).sortItem);

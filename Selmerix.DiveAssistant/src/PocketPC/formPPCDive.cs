@@ -45,7 +45,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			this.comboBoxLocation.Items.Clear();
 			for (int i = 0; i < formMain.LocationList.Count; i++)
 			{
-				PPCLocation location = (PPCLocation)formMain.LocationList.getLocation(i);
+				PPCLocation location = formMain.LocationList.getLocation(i);
 				if (location.location != null) this.comboBoxLocation.Items.Add(location.location);
 			}
 			this.comboBoxLocation.Text = pDive.Location;

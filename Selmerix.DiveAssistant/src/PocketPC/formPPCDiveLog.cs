@@ -482,7 +482,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			this.listViewDives.Items.Clear();
 			for(idx=0; idx<formMain.DiveList.Count; idx++)
 			{
-				PPCDive tempDive = (PPCDive) formMain.DiveList.getDive(idx);
+				PPCDive tempDive = formMain.DiveList.getDive(idx);
 				if (diveLogShow == "full" || ((tempDive.DiveNo <= showMax) && (tempDive.DiveNo >= showMin)))
 				{
 					item = new ListViewItem(tempDive.ID.ToString());
@@ -518,7 +518,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 
         private void formPPCDiveLog_Load(object sender, System.EventArgs e)
         {
-            this.pDiver = (PPCDiver)formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
+            this.pDiver = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
 
             this.listViewDives.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
             this.panelShow.Visible = false;
@@ -542,7 +542,7 @@ namespace Selmerix.DiveAssistant.PocketPC
             PPCDiver tempDiver;
             for (int idx = 0; idx < formMain.DiverList.Count; idx++)
             {
-                tempDiver = (PPCDiver) formMain.DiverList.getDiver(idx);
+                tempDiver = formMain.DiverList.getDiver(idx);
                 if (tempDiver.ID != formMain.DiverList.getCurrentDiver())
                     this.comboBoxDivers.Items.Add(tempDiver.DiverName);
             }
@@ -567,7 +567,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 					ListViewItem lvItem = this.listViewDives.Items[selIdx];
 					int aId;
 					aId = int.Parse(lvItem.Text);
-					PPCDive diveToEdit = (PPCDive) formMain.DiveList.getIDDive(aId);
+					PPCDive diveToEdit = formMain.DiveList.getIDDive(aId);
 					formPPCDive fDive;					
 					if (formMain.fDive == null)
 					{
@@ -657,7 +657,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 					ListViewItem lvItem = this.listViewDives.Items[selIdx];
 					int aId;
 					aId = int.Parse(lvItem.Text);
-					PPCDive oldDive = (PPCDive) formMain.DiveList.getIDDive(aId);					
+					PPCDive oldDive = formMain.DiveList.getIDDive(aId);					
 					PPCDive newDive;
 					newDive = oldDive.Duplicate();
 					newDive.Save();
@@ -764,11 +764,11 @@ namespace Selmerix.DiveAssistant.PocketPC
 				ListViewItem lvItem = this.listViewDives.Items[selIdx];
 				int aId;
 				aId = int.Parse(lvItem.Text);
-				PPCDive oldDive = (PPCDive) formMain.DiveList.getIDDive(aId);					
+				PPCDive oldDive = formMain.DiveList.getIDDive(aId);					
 				PPCDive newDive;
 				for (int idx = 0; idx < formMain.DiverList.Count; idx++)
 				{
-					PPCDiver tempDiver = (PPCDiver) formMain.DiverList.getDiver(idx);
+					PPCDiver tempDiver = formMain.DiverList.getDiver(idx);
 					if (tempDiver.DiverName == this.comboBoxDivers.Text)
 					{
 						newDive = oldDive.Duplicate();

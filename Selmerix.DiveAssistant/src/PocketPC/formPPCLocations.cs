@@ -197,7 +197,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			this.listViewLocations.Items.Clear();
 			for (int i = 0; i < pLocations.Count; i++)
 			{
-				PPCLocation location = (PPCLocation)pLocations.getLocation(i);
+				PPCLocation location = pLocations.getLocation(i);
 				ListViewItem item = new ListViewItem(location.ID.ToString());
 				item.SubItems.Add(location.location);
 				this.listViewLocations.Items.Add(item);
@@ -237,7 +237,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			if (this.listViewLocations.SelectedIndices.Count == 0) return;
 			int sel = this.listViewLocations.SelectedIndices[0];
 			int id = int.Parse(this.listViewLocations.Items[sel].Text);
-			pLocation = (PPCLocation)pLocations.getIDLocation(id);
+			pLocation = pLocations.getIDLocation(id);
 			isEdit = true;
 			this.textBoxLocation.Text = pLocation.location;
 			this.panelLocation.Show();

@@ -156,7 +156,7 @@ namespace Selmerix.DiveAssistant.PocketPC
 			Hashtable locationDives = new Hashtable();
 			for (int i = 0; i < formMain.DiveList.Count; i++)
 			{
-				PPCDive dive = (PPCDive)formMain.DiveList.getDive(i);
+				PPCDive dive = formMain.DiveList.getDive(i);
 				if (dive.DiveDate < firstDive) firstDive = dive.DiveDate;
 				if (dive.DiveDate > lastDive) lastDive = dive.DiveDate;
 				string location = dive.Location == null ? "" : dive.Location;
