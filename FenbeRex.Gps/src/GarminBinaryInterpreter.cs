@@ -41,7 +41,7 @@ namespace FenbeRex.Gps {
         public event EventHandler WaypointDownloadEnds;
         #endregion
 
-        #region OldGarminGPS.vb
+        #region Commands and packets
         public GarminBinaryInterpreter(Receiver receiver) {
             this.Receiver = receiver;
         }
@@ -107,7 +107,7 @@ namespace FenbeRex.Gps {
         }
 
         public bool ParsePacket(byte[] data, bool parsePartial) {
-            GarminRecordType lngType = default(GarminRecordType);
+            GarminRecordType recordType = default(GarminRecordType);
             bool blnRecognized = false;
 
             try {
@@ -120,7 +120,7 @@ namespace FenbeRex.Gps {
                         this.IsWaitingForResponse = false;
                         this.LastSentPacket = null;
                         if (this.SentenceReceived != null) {
-                            this.SentenceReceived(this, new SentenceEventArgs("(Garmin binary acknowledgement of " + this.GetRecordType((byte)data[3]) + " command)", SentenceType.Recognized));
+                            this.SentenceReceived(this, new SentenceEventArgs("(Garmin binary acknowledgement of " + this.GetRecordType(data[3]) + " command)", SentenceType.Recognized));
                         }
                         blnRecognized = true;
                         break;
@@ -129,7 +129,7 @@ namespace FenbeRex.Gps {
                         this.IsAcknowledgementReceived = false;
                         this.IsWaitingForResponse = false;
                         if (this.UnrecognizedSentenceReceived != null) {
-                            this.UnrecognizedSentenceReceived(this, new SentenceEventArgs("(Garmin " + this.GetRecordType((byte)data[3]) + " type was not acknowledged, resending)", SentenceType.Unrecognized));
+                            this.UnrecognizedSentenceReceived(this, new SentenceEventArgs("(Garmin " + this.GetRecordType(data[3]) + " type was not acknowledged, resending)", SentenceType.Unrecognized));
                         }
                         if (this.LastSentPacket != null) {
                             this.Receiver.Device.Send(this.LastSentPacket);
@@ -138,11 +138,11 @@ namespace FenbeRex.Gps {
 
                     default:
 
-                        lngType = this.GetRecordType(data[1]);
+                        recordType = this.GetRecordType(data[1]);
                         if (Checksum(data) != data[data.Length - 3]) {
-                            CommandNotAcknowledged(lngType);
+                            CommandNotAcknowledged(recordType);
                             if (this.UnrecognizedSentenceReceived != null) {
-                                this.UnrecognizedSentenceReceived(this, new SentenceEventArgs("(Garmin record " + lngType + " failed checksum, resending)", SentenceType.Unrecognized));
+                                this.UnrecognizedSentenceReceived(this, new SentenceEventArgs("(Garmin record " + recordType + " failed checksum, resending)", SentenceType.Unrecognized));
                             }
                             blnRecognized = true;
                             break;
@@ -152,7 +152,7 @@ namespace FenbeRex.Gps {
                         this.Receiver.Device.SetProtocol(Protocol.GarminBinary);
 
                         // We have a good packet that is a type we can examine
-                        switch (lngType) {
+                        switch (recordType) {
                             case GarminRecordType.Track:
                             case GarminRecordType.TrackHeader:
                                 // Ignore the track data
@@ -329,7 +329,7 @@ namespace FenbeRex.Gps {
                             cmdType = 20;
                             break;
                         case GarminCommandType.TransferWaypoints:
-                            cmdType = NACK;
+                            cmdType = 21;
                             break;
                         case GarminCommandType.TurnOffPower:
                             cmdType = 26;
@@ -518,7 +518,7 @@ namespace FenbeRex.Gps {
         }
 
         private void CommandAcknowledge(GarminRecordType recordType) {
-            byte RecordType = this.GetRecordType(recordType);
+            byte recordId = this.GetRecordType(recordType);
 
             byte[] ackPacket = new byte[8];
             switch (recordType) {
@@ -529,7 +529,7 @@ namespace FenbeRex.Gps {
                     ackPacket[0] = DLE;
                     ackPacket[1] = ACK;
                     ackPacket[2] = 2;
-                    ackPacket[3] = RecordType;
+                    ackPacket[3] = recordId;
                     ackPacket[4] = 0;
                     ackPacket[5] = this.GetChecksum(ackPacket);
                     ackPacket[6] = DLE;
@@ -546,7 +546,7 @@ namespace FenbeRex.Gps {
                             break;
                     }
                     ackPacket[2] = 2;
-                    ackPacket[3] = RecordType;
+                    ackPacket[3] = recordId;
                     ackPacket[4] = 0;
                     ackPacket[5] = this.GetChecksum(ackPacket);
                     ackPacket[6] = DLE;
@@ -572,12 +572,12 @@ namespace FenbeRex.Gps {
         // The GARMIN D108 and D404 encode altitude and depth as a float(32-bit IEEE 754 format)
         private double GetAltitudeOrDepth(byte[] data, ref int index) {
             index = index + 4;
-            float x = BitConverter.ToSingle(data, index - 4);
-            if (x == 1e+25f) {
+            float value = BitConverter.ToSingle(data, index - 4);
+            if (value == 1e+25f) {
                 return 0;
             }
             else {
-                return x;
+                return value;
             }
         }
 
@@ -587,7 +587,7 @@ namespace FenbeRex.Gps {
         }
 
         private byte[] GetBytes(byte[] data, ref int index, int count) {
-            byte[] retval = new byte[count - 1 + 1];
+            byte[] retval = new byte[count];
             Array.Copy(data, index, retval, 0, count);
 
             index = index + count;
@@ -756,8 +756,8 @@ namespace FenbeRex.Gps {
                 double lat;
                 double lon;
 
-                lat = Convert.ToDouble((BitConverter.ToDouble(data, 3) * 180) / System.Math.PI);
-                lon = Convert.ToDouble((BitConverter.ToDouble(data, 11) * 180) / System.Math.PI);
+                lat = (BitConverter.ToDouble(data, 3) * 180) / System.Math.PI;
+                lon = (BitConverter.ToDouble(data, 11) * 180) / System.Math.PI;
 
                 if (this.PositionReceived != null) {
                     this.PositionReceived(this, new PositionEventArgs(new Position((Latitude)lat, (Longitude)lon)));
@@ -784,8 +784,8 @@ namespace FenbeRex.Gps {
                 this.Receiver.Device.IsDeviceIdentified = true;
 
                 int index = 5;
-                double x = GetInt(data, ref index);
-                double version = x / 100;
+                double rawVersion = GetInt(data, ref index);
+                double version = rawVersion / 100;
                 this.Receiver.Device.SetSoftwareVersion(Convert.ToString(version, this.GarminCulture));
 
                 index = 7;
@@ -825,20 +825,19 @@ namespace FenbeRex.Gps {
             try {
                 this.Receiver.Device.IsProtocolsIdentified = true;
 
-                int ProtocolCount = Convert.ToInt32(Math.Floor((double)(data[2] / 3)));
+                int ProtocolCount = data[2] / 3;
 
-                int index = 0;
-                int protocolType = 0;
+                int tagIndex = 0;
 
                 int i;
                 for (i = 1; i <= ProtocolCount; i++) {
-                    protocolType += 3;
-                    string tag = Convert.ToChar(data[protocolType]).ToString();
-                    int index1 = protocolType + 1;
-                    int ProtocolID = GetInt(data, ref index1);
-                    string Protocol = tag + ProtocolID.ToString("000", System.Globalization.CultureInfo.InvariantCulture);
+                    tagIndex += 3;
+                    string tag = Convert.ToChar(data[tagIndex]).ToString();
+                    int idIndex = tagIndex + 1;
+                    int ProtocolID = GetInt(data, ref idIndex);
+                    string protocolName = tag + ProtocolID.ToString("000", System.Globalization.CultureInfo.InvariantCulture);
 
-                    switch (Protocol) {
+                    switch (protocolName) {
                         case "L001":
                             this.Receiver.Device.SetLinkProtocol(LinkProtocolType.GarminL001);
                             break;
@@ -1265,7 +1264,6 @@ namespace FenbeRex.Gps {
             try {
                 int index = 3;
 
-                string cmnt = null;
 
                 // ident - string (6-byte) 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));
@@ -1279,8 +1277,7 @@ namespace FenbeRex.Gps {
                 GetLongWord(data, ref index);
 
                 // cmnt - string (40-byte comment/description of waypoint)
-                cmnt = GetString(data, ref index, 40);
-                waypoint.Description = cmnt.Trim();
+                waypoint.Description = GetString(data, ref index, 40).Trim();
 
                 waypoint.SetIsDirty(false);
                 waypoint.Device = this.Receiver.Device;
@@ -1309,7 +1306,6 @@ namespace FenbeRex.Gps {
             try {
                 int index = 3;
 
-                string cmnt = null;
 
                 // ident - string (6-byte) 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));
@@ -1369,7 +1365,6 @@ namespace FenbeRex.Gps {
             try {
                 int index = 3;
 
-                string cmnt = null;
 
                 // ident - string (6-byte) 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));
@@ -1418,7 +1413,6 @@ namespace FenbeRex.Gps {
             try {
                 int index = 3;
 
-                string cmnt = null;
 
                 // ident - string (6-byte) 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));
@@ -1468,7 +1462,6 @@ namespace FenbeRex.Gps {
             try {
                 int index = 3;
 
-                string cmnt = null;
 
                 // ident - string (6-byte) 
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));
@@ -1596,7 +1589,6 @@ namespace FenbeRex.Gps {
 
             try {
                 int index = 3;
-                string cmnt = null;
                 var waypoint = this.Receiver.Waypoints.GetExistingOrNewItem(GetString(data, ref index, 6));  // ident - string (6-byte) 
 
                 Position pos = GetSemicircle(data, ref index); // position - semicircle (8-byte position)
@@ -2009,11 +2001,11 @@ namespace FenbeRex.Gps {
 
         private Position GetSemicircle(byte[] data, ref int Index) {
             try {
-                var latitudeInt = Convert.ToDouble((GetWord(data, Index)) * (180 / Math.Pow(2, 31)));
+                var latitude = (GetWord(data, Index)) * (180 / Math.Pow(2, 31));
                 Index = Index + 4;
-                var longitudeInt = Convert.ToDouble((GetWord(data, Index)) * (180 / Math.Pow(2, 31)));
+                var longitude = (GetWord(data, Index)) * (180 / Math.Pow(2, 31));
                 Index = Index + 4;
-                return new Position((Latitude)latitudeInt, (Longitude)longitudeInt);
+                return new Position((Latitude)latitude, (Longitude)longitude);
             }
             catch (Exception ex) {
                 throw new ParsingException(@"Unable to convert byte  As Byte() into waypoint latitude and longitude.", ex);
@@ -2024,8 +2016,8 @@ namespace FenbeRex.Gps {
 
         private Position ParsePositionDouble(byte[] data, int startIndex) {
             try {
-                var latitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.PI));
-                var longitude = Convert.ToDouble((this.GetDouble(data, ref startIndex)) * (180 / Math.PI));
+                var latitude = (this.GetDouble(data, ref startIndex)) * (180 / Math.PI);
+                var longitude = (this.GetDouble(data, ref startIndex)) * (180 / Math.PI);
 
                 return new Position((Latitude)latitude, (Longitude)longitude);
             }
@@ -2175,11 +2167,11 @@ namespace FenbeRex.Gps {
 
             return false;
         }
-        #endregion OldGarmingGPS.vb
+        #endregion
 
-        #region GarminGPS.vb
+        #region IGpsDataInterpreter Members
         private void CommandNotAcknowledged(GarminRecordType recordType) {
-            byte RecordType = this.GetRecordType(recordType);
+            byte recordId = this.GetRecordType(recordType);
             byte[] ackPacket = new byte[8];
             switch (recordType) {
                 case GarminRecordType.Records:
@@ -2189,7 +2181,7 @@ namespace FenbeRex.Gps {
                     ackPacket[0] = DLE;
                     ackPacket[1] = NACK;
                     ackPacket[2] = 2;
-                    ackPacket[3] = RecordType;
+                    ackPacket[3] = recordId;
                     ackPacket[4] = 0;
                     ackPacket[5] = this.GetChecksum(ackPacket);
                     ackPacket[6] = DLE;
@@ -2199,7 +2191,7 @@ namespace FenbeRex.Gps {
                     ackPacket[0] = DLE;
                     ackPacket[1] = NACK;
                     ackPacket[2] = 2;
-                    ackPacket[3] = RecordType;
+                    ackPacket[3] = recordId;
                     ackPacket[4] = 0;
                     ackPacket[6] = DLE;
                     ackPacket[7] = ETX;
@@ -2234,60 +2226,60 @@ namespace FenbeRex.Gps {
 
         int IGpsDataInterpreter.Parse(byte[] data, bool parsePartial) {
             int result = 0;
-            int end = 0;
+            int start = 0;
             byte[] parseData = null;
 
             while (result < data.Length) {
                 try {
-                    end = IndexOf(data, end, DLE);
-                    while (end != -1 && IndexOf(data, end, ETX) == end + 1) {
-                        end = IndexOf(data, end + 1, DLE);
-                        if (end == -1) {
+                    start = IndexOf(data, start, DLE);
+                    while (start != -1 && IndexOf(data, start, ETX) == start + 1) {
+                        start = IndexOf(data, start + 1, DLE);
+                        if (start == -1) {
                             break;
                         }
                     }
 
-                    if (end == -1) {
+                    if (start == -1) {
                         // Stop parsing if the start of the data is not found
                         break;
                     }
                     // Get the end of the packet and find the end DLE char DLE ETX
-                    int sENTENCEMID = IndexOf(data, end + 1, DLE);
-                    if (sENTENCEMID == -1) {
+                    int sentenceMid = IndexOf(data, start + 1, DLE);
+                    if (sentenceMid == -1) {
                         // Stop parsing if the start of the data is not found
                         break;
                     }
-                    int sENTENCEEND = IndexOf(data, sENTENCEMID, ETX);
-                    if (sENTENCEEND == -1) {
+                    int sentenceEnd = IndexOf(data, sentenceMid, ETX);
+                    if (sentenceEnd == -1) {
                         // Stop parsing if the start of the data is not found
                         break;
                     }
-                    if (sENTENCEEND != sENTENCEMID + 1) {
-                        while (sENTENCEEND != sENTENCEMID + 1 & sENTENCEEND != -1) {
+                    if (sentenceEnd != sentenceMid + 1) {
+                        while (sentenceEnd != sentenceMid + 1 & sentenceEnd != -1) {
                             // Step over a stuffed DLE (DLE DLE) of the size, data or checksum
-                            sENTENCEMID = IndexOf(data, sENTENCEMID + (data[sENTENCEMID + 1] == DLE ? 2 : 1), DLE);
-                            if (sENTENCEMID == -1) {
+                            sentenceMid = IndexOf(data, sentenceMid + (data[sentenceMid + 1] == DLE ? 2 : 1), DLE);
+                            if (sentenceMid == -1) {
                                 break;
                             }
-                            sENTENCEEND = IndexOf(data, sENTENCEMID, ETX);
+                            sentenceEnd = IndexOf(data, sentenceMid, ETX);
                         }
-                        if (sENTENCEMID == -1 || sENTENCEEND == -1) {
+                        if (sentenceMid == -1 || sentenceEnd == -1) {
                             // Stop parsing if the end of the packet is not found
                             break;
                         }
                     }
                     // Length of array data to copy
-                    parseData = new byte[sENTENCEEND - end + 1];
+                    parseData = new byte[sentenceEnd - start + 1];
                     // Transfer the packet from where the probe said it was to the indexed packet variable            
-                    Array.Copy(data, end, parseData, 0, parseData.Length);
+                    Array.Copy(data, start, parseData, 0, parseData.Length);
 
                     parseData = RemoveDoubleDle(parseData);
 
                     ParsePacket(parseData, false);
 
                     // Move the start index to the end of the last index
-                    end = sENTENCEEND + 1;
-                    result = end;
+                    start = sentenceEnd + 1;
+                    result = start;
                 }
                 catch (Exception) {
                     // If the byte probe could not recognize the data as Garmin binary the the data was corrupt
@@ -2325,7 +2317,7 @@ namespace FenbeRex.Gps {
                 throw;
             }
         }
-        #endregion GarminGPS.vb
+        #endregion
 
         #region IDisposable Pattern
         public void Dispose() {
