@@ -45,7 +45,7 @@ namespace FenbeRex.Gps
 
 		#region " Data "
 
-		// Encapsulated structure.  COMMCONFIG is a u-32 compliant MS structure.
+		// Encapsulated structure.  COMMCONFIG is a Win32 compliant MS structure.
 		private struct COMMCONFIG
 		{
 			public int			Size;
@@ -80,7 +80,7 @@ namespace FenbeRex.Gps
 			public short	Reserved1;			// Reserved
 		}
 
-		// Flags field for the u-32 compliant DCB structure.
+		// Flags field for the Win32 compliant DCB structure.
 		[Flags]
 		private enum DCBFlags
 		{

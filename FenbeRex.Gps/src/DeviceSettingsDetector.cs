@@ -282,8 +282,8 @@ namespace FenbeRex.Gps {
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"Drivers\Active");
 			if (rk != null) {
 				string[] names = rk.GetSubKeyNames();
-				foreach (string a in names) {
-					RegistryKey sub = rk.OpenSubKey(a);
+				foreach (string subKeyName in names) {
+					RegistryKey sub = rk.OpenSubKey(subKeyName);
 					string key = (string)sub.GetValue("Key");
 					if (key.IndexOf(deviceKey) != (-1)) {
 						string val = (string)sub.GetValue("Name");

@@ -154,7 +154,7 @@ namespace FenbeRex.Gps
 
 						if (eastWestSpeed > 0)
 						{
-							Azimuth bearing = new Azimuth(90.0 - Math.Atan(northSouthSpeed / eastWestSpeed) * 180.0 / 3.1415926535897931);
+							Azimuth bearing = new Azimuth(90.0 - Math.Atan(northSouthSpeed / eastWestSpeed) * 180.0 / Math.PI);
                             if (BearingChanged != null)
                             {
                                 BearingChanged(this, new AzimuthEventArgs(bearing));
@@ -162,7 +162,7 @@ namespace FenbeRex.Gps
 						}
 						else if (eastWestSpeed < 0)
 						{
-							Azimuth bearing = new Azimuth(270.0 - Math.Atan(northSouthSpeed / eastWestSpeed) * 180.0 / 3.1415926535897931);
+							Azimuth bearing = new Azimuth(270.0 - Math.Atan(northSouthSpeed / eastWestSpeed) * 180.0 / Math.PI);
                             if (BearingChanged != null)
                             {
                                 BearingChanged(this, new AzimuthEventArgs(bearing));
@@ -282,14 +282,12 @@ namespace FenbeRex.Gps
 					start = text.IndexOf("@", start);
 					if (start == -1)
 					{
-						int result = processed;
-						return result;
+						return processed;
 					}
 					end = text.IndexOf("\n", start);
 					if (end == -1)
 					{
-						int result = start;
-						return result;
+						return start;
 					}
 					pLastProcessedSentence = text.Substring(start, end - start);
 					ParseSentence(pLastProcessedSentence);

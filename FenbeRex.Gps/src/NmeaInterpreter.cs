@@ -418,8 +418,8 @@ namespace FenbeRex.Gps
 							if(AltitudeChanged != null) AltitudeChanged(this, new DistanceEventArgs(Altitude));
 							break;
 						case "F":
-							Distance Altitude2 = new Distance(double.Parse(Words[1], NmeaCulture), DistanceUnit.Feet);
-							if(AltitudeChanged != null) AltitudeChanged(this, new DistanceEventArgs(Altitude2));
+							Distance AltitudeInFeet = new Distance(double.Parse(Words[1], NmeaCulture), DistanceUnit.Feet);
+							if(AltitudeChanged != null) AltitudeChanged(this, new DistanceEventArgs(AltitudeInFeet));
 							break;
 					}
 				}
@@ -682,14 +682,14 @@ namespace FenbeRex.Gps
 				try
 				{
 					double DoubleValue = double.Parse(Words[5], NmeaCulture);
-					int DoubleValuePart0 = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
-					DoubleValue = DoubleValue - DoubleValuePart0;
+					int Hours = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
+					DoubleValue = DoubleValue - Hours;
 					DoubleValue = DoubleValue * 60;
-					int DoubleValuePart1 = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
-					DoubleValue = DoubleValue - DoubleValuePart1;
+					int Minutes = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
+					DoubleValue = DoubleValue - Minutes;
 					DoubleValue = DoubleValue * 60;
-					int DoubleValuePart2 = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
-					this.Receiver.Device.SetBatteryLife(new TimeSpan(DoubleValuePart0, DoubleValuePart1, DoubleValuePart2));
+					int Seconds = Convert.ToInt32(Math.Floor(DoubleValue).ToString(NmeaCulture), NmeaCulture);
+					this.Receiver.Device.SetBatteryLife(new TimeSpan(Hours, Minutes, Seconds));
 				}
 				catch (Exception ex)
 				{
@@ -751,8 +751,8 @@ namespace FenbeRex.Gps
 							if(SpeedChanged != null) SpeedChanged(this, new SpeedEventArgs(Speed));
 							break;
 						case "K":
-							Speed Speed2 = new Speed(double.Parse(Words[5], NmeaCulture), SpeedUnit.KilometersPerHour);
-							if(SpeedChanged != null) SpeedChanged(this, new SpeedEventArgs(Speed2));
+							Speed SpeedInKilometersPerHour = new Speed(double.Parse(Words[5], NmeaCulture), SpeedUnit.KilometersPerHour);
+							if(SpeedChanged != null) SpeedChanged(this, new SpeedEventArgs(SpeedInKilometersPerHour));
 							break;
 					}
 
@@ -1618,9 +1618,9 @@ namespace FenbeRex.Gps
 					bool Used = false;
 					if(FixedArrayList != null)
 					{
-						foreach(Satellite SatelliteX in FixedArrayList)
+						foreach(Satellite FixedSatellite in FixedArrayList)
 						{
-							if(SatelliteX.PseudoRandomCode == Satellite.PseudoRandomCode)
+							if(FixedSatellite.PseudoRandomCode == Satellite.PseudoRandomCode)
 							{
 								Used = true;
 								break;
@@ -2065,9 +2065,7 @@ namespace FenbeRex.Gps
 		/// <returns>A checksum value for the specified character string.</returns>
 		public string GetChecksum(String value)
 		{
-			Byte[] Bytes = new Byte[1];
-			Bytes[0] = GetChecksum(System.Text.Encoding.ASCII.GetBytes(value));
-			return Bytes[0].ToString("X", CultureInfo.InvariantCulture).PadLeft(2, '0');
+			return GetChecksum(System.Text.Encoding.ASCII.GetBytes(value)).ToString("X", CultureInfo.InvariantCulture).PadLeft(2, '0');
 		}
 
 		/// <summary>

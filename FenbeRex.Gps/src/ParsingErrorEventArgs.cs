@@ -6,17 +6,17 @@ namespace FenbeRex.Gps
 	{
 		public ParsingErrorEventArgs(ParsingException exception)
 		{
-			oParsingGpsException = exception;
+			oParsingException = exception;
 		}
 
 		public ParsingException ParsingException
 		{
 			get
 			{
-				return oParsingGpsException;
+				return oParsingException;
 			}
 		}
 
-		private ParsingException oParsingGpsException;
+		private ParsingException oParsingException;
 	}
 }
