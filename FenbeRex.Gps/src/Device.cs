@@ -672,7 +672,7 @@ namespace FenbeRex.Gps
 		private string[] GetNames(System.Type value)
 		{
 			FieldInfo[] fieldInfos = value.GetFields();
-			string[] fieldNames = new string[fieldInfos.Length - 1 + 1];
+			string[] fieldNames = new string[fieldInfos.Length];
 			int n = 0;
 			foreach (FieldInfo fInfo in fieldInfos)
 			{
@@ -683,7 +683,7 @@ namespace FenbeRex.Gps
 				}
 				else
 				{
-					string[] temp = new string[(fieldNames.Length - 2) + 1];
+					string[] temp = new string[fieldNames.Length - 1];
 					if ((fieldNames != null))
 					{
 						Array.Copy(fieldNames, 0, temp, 0, temp.Length);
