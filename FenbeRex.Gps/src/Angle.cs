@@ -171,7 +171,7 @@ namespace FenbeRex.Gps {
      Hours = hour;
     }
     if (minutes != pMinutes) {
-     Minutes = System.Convert.ToInt32(minutes);
+     Minutes = minutes;
     }
     if (seconds != pSeconds) {
      Seconds = seconds;
@@ -190,7 +190,7 @@ namespace FenbeRex.Gps {
    if (value == null) {
     return false;
    }
-   return Math.Round(DecimalDegrees, decimals) == Math.Round((double)(value.DecimalDegrees), decimals);
+   return Math.Round(DecimalDegrees, decimals) == Math.Round(value.DecimalDegrees, decimals);
   }
   public override bool Equals (object obj)
   {
@@ -201,27 +201,27 @@ namespace FenbeRex.Gps {
   }
   public void Increment ()
   {
-   DecimalDegrees = (double)(DecimalDegrees + 1);
+   DecimalDegrees = DecimalDegrees + 1;
   }
   public void Add (Angle value)
   {
-   DecimalDegrees = (double)(DecimalDegrees + value.DecimalDegrees);
+   DecimalDegrees = DecimalDegrees + value.DecimalDegrees;
   }
   public void Decrement ()
   {
-   DecimalDegrees = (double)(DecimalDegrees - 1);
+   DecimalDegrees = DecimalDegrees - 1;
   }
   public void Subtract (Angle value)
   {
-   DecimalDegrees = (double)(DecimalDegrees - value.DecimalDegrees);
+   DecimalDegrees = DecimalDegrees - value.DecimalDegrees;
   }
   public void Multiply (Angle value)
   {
-   DecimalDegrees = (double)(DecimalDegrees * value.DecimalDegrees);
+   DecimalDegrees = DecimalDegrees * value.DecimalDegrees;
   }
   public void Divide (Angle value)
   {
-   DecimalDegrees = (double)(DecimalDegrees / value.DecimalDegrees);
+   DecimalDegrees = DecimalDegrees / value.DecimalDegrees;
   }
   public bool IsLessThan (Angle value)
   {
@@ -603,9 +603,9 @@ namespace FenbeRex.Gps {
    //   and the (0° -30') as being (0 + -0.5)
    //
    if (hours < 0) {
-    return -(((double)(Math.Abs(hours) + minutes / 60.0 + seconds / 3600)) % 360);
+    return -((Math.Abs(hours) + minutes / 60.0 + seconds / 3600) % 360);
    } else {
-    return ((double)(hours + minutes / 60.0 + seconds / 3600)) % 360;
+    return (hours + minutes / 60.0 + seconds / 3600) % 360;
    }
   }
   protected void SetDecimalDegrees()
