@@ -44,7 +44,7 @@ namespace FenbeRex.Gps
             double k0 = 0.9996;
 
             Longitude LongOrigin = new Longitude();
-            double eccPrimeSuared = 0;
+            double eccPrimeSquared = 0;
             double n = 0;
             double t = 0;
             double c = 0;
@@ -93,31 +93,28 @@ namespace FenbeRex.Gps
             LongOrigin.DecimalDegrees = (ZoneNumber - 1) * 6 - 180 + 3;
             LongOriginRad = LongOrigin.ToRadians().Value;
 
-            eccPrimeSuared = (eccSquared) / (1 - eccSquared);
+            eccPrimeSquared = (eccSquared) / (1 - eccSquared);
 
             n = a / Math.Sqrt(1 - eccSquared * Math.Sin(LatRad) * Math.Sin(LatRad));
             t = Math.Tan(LatRad) * Math.Tan(LatRad);
-            c = eccPrimeSuared * Math.Cos(LatRad) * Math.Cos(LatRad);
+            c = eccPrimeSquared * Math.Cos(LatRad) * Math.Cos(LatRad);
             a1 = Math.Cos(LatRad) * (LongRad - LongOriginRad);
             m = a * ((1 - eccSquared / 4 - 3 * eccSquared * eccSquared / 64 - 5 * eccSquared * eccSquared * eccSquared / 256) * LatRad - (3 * eccSquared / 8 + 3 * eccSquared * eccSquared / 32 + 45 * eccSquared * eccSquared * eccSquared / 1024) * Math.Sin(2 * LatRad) + (15 * eccSquared * eccSquared / 256 + 45 * eccSquared * eccSquared * eccSquared / 1024) * Math.Sin(4 * LatRad) - (35 * eccSquared * eccSquared * eccSquared / 3072) * Math.Sin(6 * LatRad));
 
-            UTMEasting = k0 * n * (a1 + (1 - t + c) * a1 * a1 * a1 / 6 + (5 - 18 * t + t * t + 72 * c - 58 * eccPrimeSuared) * a1 * a1 * a1 * a1 * a1 / 120) + 500000;
-            UTMNorthing = k0 * (m + n * Math.Tan(LatRad) * (a1 * a1 / 2 + (5 - t + 9 * c + 4 * c * c) * a1 * a1 * a1 * a1 / 24 + (61 - 58 * t + t * t + 600 * c - 330 * eccPrimeSuared) * a1 * a1 * a1 * a1 * a1 * a1 / 720));
+            UTMEasting = k0 * n * (a1 + (1 - t + c) * a1 * a1 * a1 / 6 + (5 - 18 * t + t * t + 72 * c - 58 * eccPrimeSquared) * a1 * a1 * a1 * a1 * a1 / 120) + 500000;
+            UTMNorthing = k0 * (m + n * Math.Tan(LatRad) * (a1 * a1 / 2 + (5 - t + 9 * c + 4 * c * c) * a1 * a1 * a1 * a1 / 24 + (61 - 58 * t + t * t + 600 * c - 330 * eccPrimeSquared) * a1 * a1 * a1 * a1 * a1 * a1 / 720));
 
             if (Latitude.DecimalDegrees < 0.0)  //10000000 meters offset for souther hemisphere
             {
                 UTMNorthing += 10000000;
             }
 
-            Distance lat = new Distance(UTMNorthing, DistanceUnit.Meters);
-            Distance lon = new Distance(UTMEasting, DistanceUnit.Meters);
-            int zone = ZoneNumber;
+            Distance northing = new Distance(UTMNorthing, DistanceUnit.Meters);
+            Distance easting = new Distance(UTMEasting, DistanceUnit.Meters);
             UtmZone utmZone = (this.Latitude.UtmZoneLetter);
-            string zoneLetter = ZoneNumber.ToString() + utmZone.ToString();
+            string zone = ZoneNumber.ToString() + utmZone.ToString();
 
-            UtmPosition utm = new UtmPosition(zoneLetter, lon, lat);
-
-            return utm;
+            return new UtmPosition(zone, easting, northing);
         }
     }
 }
