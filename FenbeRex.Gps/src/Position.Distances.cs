@@ -26,13 +26,13 @@ namespace FenbeRex.Gps
             // SPEED = DISTANCE IN METERS / TIME IN SECONDS
             try
             {
-                double meters;
+                double metersPerSecond;
                 Distance distance = this.DistanceTo(destination);
                 distance = distance.ToMeters();
 
-                meters = distance.Value / time.TotalSeconds; // Represents meters per second
+                metersPerSecond = distance.Value / time.TotalSeconds; // Represents meters per second
 
-                return new Speed(meters, SpeedUnit.MetersPerSecond);
+                return new Speed(metersPerSecond, SpeedUnit.MetersPerSecond);
             }
             catch (Exception e)
             {
@@ -205,11 +205,11 @@ namespace FenbeRex.Gps
 
         public Distance DistanceTo(Position destination, Speed speed, TimeSpan time)
         {
-            double timeInSeconds = speed.ToMetersPerSecond().Value * time.TotalSeconds;
-            double secondsOrAU;
+            double metersTravelled = speed.ToMetersPerSecond().Value * time.TotalSeconds;
+            double metersToDestination;
             Distance absDistance = this.DistanceTo(destination).ToMeters();
-            secondsOrAU = absDistance.Value;
-            return new Distance((secondsOrAU - timeInSeconds), DistanceUnit.Meters);
+            metersToDestination = absDistance.Value;
+            return new Distance((metersToDestination - metersTravelled), DistanceUnit.Meters);
         }
 
         public static Distance DistanceTo(Position start, Position destination, Speed speed, TimeSpan time)
