@@ -45,7 +45,7 @@ namespace FenbeRex.Gps
             Starting from given point, using initial bearing, the end point is
             given by:
 
-                  lst2 = asin( sin lst1 cos d + cos lat1 sin d cos R)
+                  lat2 = asin( sin lat1 cos d + cos lat1 sin d cos R)
                   lon2 = lon1 + atan2(sin(R)sin(d)cos(lat1),cos(d)-sin(lat1)sin(lat2))
 
             where R is the earth’s radius (mean radius = 6,371km);
@@ -58,25 +58,25 @@ namespace FenbeRex.Gps
             This routine will calculate the bearing at the start of the new leg 
             (ie the reverse bearing of the arrival at the end of the previous leg).
              */
-            double d, brg, lst1, lon1, lst2, lon2, _lat, _lon;
+            double d, brg, lat1, lon1, lat2, lon2, _lat, _lon;
             Position newPosition;
 
             try
             {
                 d = distance.ToMeters().Value / Distance.EarthsAverageRadius.Value; // d is just distance/R in radians
                 brg = bearing.ToRadians().Value;
-                lst1 = this.Latitude.ToRadians().Value;
+                lat1 = this.Latitude.ToRadians().Value;
                 lon1 = this.Longitude.ToRadians().Value;
 
-                lst2 = Math.Asin(Math.Sin(lst1) * Math.Cos(d) + Math.Cos(lst1) * Math.Sin(d) * Math.Cos(brg));
+                lat2 = Math.Asin(Math.Sin(lat1) * Math.Cos(d) + Math.Cos(lat1) * Math.Sin(d) * Math.Cos(brg));
                 lon2 = Math.Atan2(
-                        Math.Sin(brg) * Math.Sin(d) * Math.Cos(lst1),
-                        Math.Cos(d) - Math.Sin(lst1) * Math.Sin(lst2));
+                        Math.Sin(brg) * Math.Sin(d) * Math.Cos(lat1),
+                        Math.Cos(d) - Math.Sin(lat1) * Math.Sin(lat2));
 
                 lon2 = (lon1 + lon2 + 3 * Math.PI) % (2 * Math.PI) - Math.PI;  // normalise to -180...+180°
 
 
-                _lat = new Radian(lst2).ToAngle().DecimalDegrees;
+                _lat = new Radian(lat2).ToAngle().DecimalDegrees;
                 _lon = new Radian(lon2).ToAngle().DecimalDegrees;
 
                 newPosition = new Position((Latitude)_lat, (Longitude)_lon);
