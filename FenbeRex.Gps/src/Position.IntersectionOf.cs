@@ -17,14 +17,10 @@ namespace FenbeRex.Gps
         {
             double eps = 1E-15;
 
-            double lat1 = this.Latitude.DecimalDegrees;
             double radlat1 = this.Latitude.ToRadians().Value;
-            double lon1 = this.Longitude.DecimalDegrees;
             double radlon1 = this.Longitude.ToRadians().Value;
 
-            double lat2 = secondPosition.Latitude.DecimalDegrees;
             double radlat2 = secondPosition.Latitude.ToRadians().Value;
-            double lon2 = secondPosition.Longitude.DecimalDegrees;
             double radlon2 = secondPosition.Longitude.ToRadians().Value;
 
             double brng13 = firstBearing.ToRadians().Value;
