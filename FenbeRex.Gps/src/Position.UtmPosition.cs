@@ -662,14 +662,14 @@ namespace FenbeRex.Gps
 
             try
             {
-                Distance pEasting = new Distance(0.0, DistanceUnit.Meters);
-                Distance pNorthing = new Distance(0.0, DistanceUnit.Meters);
-                int pZone = 0;
-                string pZoneLetter = "";
-                string pZoneData = "";
-                bool pZoneLetterFound = false;
-                bool pZoneFound = false;
-                bool pEastingFound = false;
+                Distance easting = new Distance(0.0, DistanceUnit.Meters);
+                Distance northing = new Distance(0.0, DistanceUnit.Meters);
+                int zoneNumber = 0;
+                string zoneLetter = "";
+                string zone = "";
+                bool zoneLetterFound = false;
+                bool zoneFound = false;
+                bool eastingFound = false;
                 int x = 0;
 
                 // Cleanup the data string
@@ -705,19 +705,19 @@ namespace FenbeRex.Gps
                         #region Zone Identifier
                         case 2:
 			            case 3:
-                            if (pZoneFound)
+                            if (zoneFound)
                                 throw new ArgumentException("Zone information can only be specified once in a UTM coordinate");
 
                             for (x = 0; x <= (s.Length - 1); x++)
                             {
                                 if (char.IsLetter(s[x]))
                                 {
-                                    if (pZoneLetterFound)
+                                    if (zoneLetterFound)
                                         throw new ArgumentException("Invalid UTM zone information was encountered.");
                                     else
                                     {
-                                        pZoneLetterFound = true;
-                                        pZoneLetter = s.Substring(x, 1);
+                                        zoneLetterFound = true;
+                                        zoneLetter = s.Substring(x, 1);
                                     }
                                 }
                                 else if (char.IsNumber(s, x))
@@ -731,10 +731,10 @@ namespace FenbeRex.Gps
                             if (strZone.Length == 0)
                                 throw new ArgumentException("No zone number could be extracted during parsing.  A UtmPosition cannot be created.");
                             else
-                                pZone = Convert.ToInt32(strZone, formatProvider);
+                                zoneNumber = Convert.ToInt32(strZone, formatProvider);
 
-                            pZoneData = pZoneLetter + pZone.ToString();
-                            pZoneFound = true;
+                            zone = zoneLetter + zoneNumber.ToString();
+                            zoneFound = true;
                             break;
                         #endregion
                         #region Northing/Easting Coordinates
@@ -752,7 +752,7 @@ namespace FenbeRex.Gps
                                 // The datum being parsed is Northing
                                 currentDatumIsEasting = false;
                             }
-                            else if (pEastingFound)
+                            else if (eastingFound)
                             {
                                 // The Easting was already indicated as having been encountered, so this must be a Northing
                                 currentDatumIsEasting = false;
@@ -767,18 +767,18 @@ namespace FenbeRex.Gps
 
                             if (currentDatumIsEasting)
                             {
-                                pEasting = new Distance(Double.Parse(strX, formatProvider), DistanceUnit.Meters);
-                                pEastingFound = true;
+                                easting = new Distance(Double.Parse(strX, formatProvider), DistanceUnit.Meters);
+                                eastingFound = true;
                             }
                             else
-                                pNorthing = new Distance(Double.Parse(strX, formatProvider), DistanceUnit.Meters);
+                                northing = new Distance(Double.Parse(strX, formatProvider), DistanceUnit.Meters);
 
                             break;
                     #endregion
                     }
                 }
 
-                return new UtmPosition(pZoneData, pEasting, pNorthing);
+                return new UtmPosition(zone, easting, northing);
             }
             catch (Exception ex)
             {
