@@ -318,7 +318,7 @@ namespace FenbeRex.Gps
         /// <param name="distanceUnit">The <see cref="DistanceUnit"/> that defines the distance measurement.</param>
         public void Translate(double bearing, double distanceValue, DistanceUnit distanceUnit)
         {
-            this.Translate((Angle)(new Azimuth(bearing)), new Distance(distanceValue, distanceUnit));
+            this.Translate(new Azimuth(bearing), new Distance(distanceValue, distanceUnit));
         }
 
         #endregion
@@ -371,7 +371,6 @@ namespace FenbeRex.Gps
         public Azimuth InitialBearingTo(UtmPosition destination)
         {
             Radian bearing = new Radian();
-            bearing = new Radian();
 
             double eastDifference = 0.0;
             double northDifference = 0.0;
