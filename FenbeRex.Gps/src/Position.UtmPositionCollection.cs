@@ -96,10 +96,10 @@ namespace FenbeRex.Gps
 
         /// <summary>Removes a range of objects from the collection.</summary>
         /// <param name="start">The zero-based starting index of the range of elements to remove.</param>
-        /// <param name="index">The number of elements to remove.</param>
-        public virtual void RemoveRange(int start, int index)
+        /// <param name="count">The number of elements to remove.</param>
+        public virtual void RemoveRange(int start, int count)
         {
-            InnerList.RemoveRange(start, index);
+            InnerList.RemoveRange(start, count);
         }
 
         /// <summary>Sorts the elements in the entire collection.</summary>
