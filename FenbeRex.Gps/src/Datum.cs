@@ -22,7 +22,6 @@ namespace FenbeRex.Gps
 		/// <param name="ellipsoid">The ellipsoid associated to the datum.</param>
 		public Datum(string name, string code, EllipsoidType ellipsoid)
 		{
-			this.pType = this.Type;
 			this.pEllipsoid = Geodesy.GetEllipsoid(ellipsoid);
 			this.pName = name;
 			this.pCode = code;
