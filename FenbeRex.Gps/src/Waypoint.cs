@@ -330,15 +330,15 @@ namespace FenbeRex.Gps {
                 return AddBytes(packet, extension);                                                     // append value
             }
 
-            private byte[] AddWord(byte[] packet, int value) {
+            private byte[] AddLong(byte[] packet, int value) {
                 byte[] extension = System.BitConverter.GetBytes(System.Convert.ToInt32(value));        // value
                 return AddBytes(packet, extension);                                                    // append value
             }
 
             private byte[] AddSemicircle(byte[] packet) {
                 byte[] extension = new byte[1];
-                extension = AddWord(packet, ToSemicircle(Latitude.DecimalDegrees));
-                extension = AddWord(extension, ToSemicircle(Longitude.DecimalDegrees));                // longitude
+                extension = AddLong(packet, ToSemicircle(Latitude.DecimalDegrees));
+                extension = AddLong(extension, ToSemicircle(Longitude.DecimalDegrees));                // longitude
                 return extension;
             }
 
@@ -385,7 +385,7 @@ namespace FenbeRex.Gps {
                 packet = AddFloat(packet, 0);                                                           // Proximity
                 packet = AddPaddedString(packet, this.State, 2);                                        // State
                 packet = AddPaddedString(packet, this.Country, 2);                                      // Country
-                packet = AddWord(packet, unchecked((int)UInt32.MaxValue));                              // Garmin private index
+                packet = AddLong(packet, unchecked((int)UInt32.MaxValue));                              // Garmin private index
                 packet = AddString(packet, this.Name);                                                  // User defined waypoint name
                 packet = AddString(packet, this.Description);                                           // Description
                 packet = AddString(packet, this.Facility);                                              // Facility
