@@ -263,8 +263,7 @@ namespace FenbeRex.Gps {
                     case WaypointClass.MapAddress :
                     case WaypointClass.MapLabel :
                     case WaypointClass.MapLine :
-                            byte[] mapPointSubClass = AddBytes(null, SubClass, 18);
-                            return mapPointSubClass;
+                            return AddBytes(null, SubClass, 18);
 
                     default:
                         byte[] defaultSubClass = {0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF};
@@ -282,8 +281,8 @@ namespace FenbeRex.Gps {
                 packet = AddInt(packet, GetGarminSymbol16Bit());                                        // Symbol
                 packet = AddBytes(packet, GetGarminD108SubClass());                                     // Subclass
                 packet = AddSemicircle(packet);                                                         // Lat/long
-                packet = AddFloat(packet, System.Convert.ToDouble(this.Altitude.ToMeters().Value));     // Altitude
-                packet = AddFloat(packet, System.Convert.ToDouble(this.Depth.ToMeters().Value));        // Depth
+                packet = AddFloat(packet, this.Altitude.ToMeters().Value);                              // Altitude
+                packet = AddFloat(packet, this.Depth.ToMeters().Value);                                 // Depth
                 packet = AddFloat(packet, 0);                                                           // Proximity
                 packet = AddPaddedString(packet, this.State, 2);                                        // State
                 packet = AddPaddedString(packet, this.Country, 2);                                      // Country
@@ -308,7 +307,7 @@ namespace FenbeRex.Gps {
 
                 packet = new byte[(packet.Length - 1) + (value.Length) + 1];
                 if (original != null) Array.Copy(original, 0, packet, 0, original.Length);
-                Array.Copy((Array)value, 0, packet, packet.Length - value.Length, value.Length);
+                Array.Copy(value, 0, packet, packet.Length - value.Length, value.Length);
                 return packet;
             }
 
@@ -321,7 +320,7 @@ namespace FenbeRex.Gps {
 
                 packet = new byte[(packet.Length - 1) + (value.Length) + 1];
                 if (original != null) Array.Copy(original, 0, packet, 0, original.Length);
-                Array.Copy((Array)value, 0, packet, packet.Length - value.Length, value.Length);
+                Array.Copy(value, 0, packet, packet.Length - value.Length, value.Length);
                 return packet;
             }
 
@@ -331,19 +330,18 @@ namespace FenbeRex.Gps {
             }
 
             private byte[] AddLong(byte[] packet, int value) {
-                byte[] extension = System.BitConverter.GetBytes(System.Convert.ToInt32(value));        // value
+                byte[] extension = System.BitConverter.GetBytes(value);                                // value
                 return AddBytes(packet, extension);                                                    // append value
             }
 
             private byte[] AddSemicircle(byte[] packet) {
-                byte[] extension = new byte[1];
-                extension = AddLong(packet, ToSemicircle(Latitude.DecimalDegrees));
+                byte[] extension = AddLong(packet, ToSemicircle(Latitude.DecimalDegrees));
                 extension = AddLong(extension, ToSemicircle(Longitude.DecimalDegrees));                // longitude
                 return extension;
             }
 
             private byte[] AddLongWord(byte[] packet, int value) {
-                byte[] extension = System.BitConverter.GetBytes(System.Convert.ToInt32(value));        // value
+                byte[] extension = System.BitConverter.GetBytes(value);                                // value
                 return AddBytes(packet, extension);                                                    // append value
             }
 
@@ -380,8 +378,8 @@ namespace FenbeRex.Gps {
                 packet = AddInt(packet, GetGarminSymbol16Bit());                                        // Symbol
                 packet = AddBytes(packet, GetGarminD108SubClass());                                     // Subclass
                 packet = AddSemicircle(packet);                                                         // Lat/long
-                packet = AddFloat(packet, System.Convert.ToDouble(this.Altitude.ToMeters().Value));     // Altitude
-                packet = AddFloat(packet, System.Convert.ToDouble(this.Depth.ToMeters().Value));        // Depth
+                packet = AddFloat(packet, this.Altitude.ToMeters().Value);                              // Altitude
+                packet = AddFloat(packet, this.Depth.ToMeters().Value);                                 // Depth
                 packet = AddFloat(packet, 0);                                                           // Proximity
                 packet = AddPaddedString(packet, this.State, 2);                                        // State
                 packet = AddPaddedString(packet, this.Country, 2);                                      // Country
