@@ -7,7 +7,7 @@ namespace FenbeRex.Gps.Controls
 {
 	public class SatelliteViewer : System.Windows.Forms.Control
 	{
-		private const double PiRadians = 0.017453292519943295;
+		private const double RadiansPerDegree = 0.017453292519943295;
 
 		private Receiver oReceiver;
 
@@ -765,12 +765,12 @@ namespace FenbeRex.Gps.Controls
 		{
 		}
 
-		private void DrawCenteredText(System.Drawing.Graphics g, string text, System.Drawing.Font font, System.Drawing.Brush Brush, double CenterX, double CenterY)
+		private void DrawCenteredText(System.Drawing.Graphics g, string text, System.Drawing.Font font, System.Drawing.Brush brush, double centerX, double centerY)
 		{
 			// Measure size of the text so we can center it
 			SizeF textSize = g.MeasureString(text, font);
 
-			double X = CenterX - (textSize.Width / 2);
+			double X = centerX - (textSize.Width / 2);
 
 			// Bound it so it doesn't draw off the edge of the control
 			if (X < 0)
@@ -784,7 +784,7 @@ namespace FenbeRex.Gps.Controls
 			}
 
 			// Center it vertically
-			double Y = CenterY - (textSize.Height / 2);
+			double Y = centerY - (textSize.Height / 2);
 
 			// Bound it so it doesn't draw off the edge of the control
 			if (Y < 0)
@@ -798,7 +798,7 @@ namespace FenbeRex.Gps.Controls
 			}
 
 			// Draw the text at the bounded position
-			g.DrawString(text, font, Brush, (float)X, (float)Y);
+			g.DrawString(text, font, brush, (float)X, (float)Y);
 		}
 
 		protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs e)
@@ -839,64 +839,64 @@ namespace FenbeRex.Gps.Controls
 
 
 			//'North and south line
-			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 0) * PiRadians) * CenterX);
-			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 0) * PiRadians) * CenterY);
-			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 180) * PiRadians) * CenterX);
-			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 180) * PiRadians) * CenterY);
+			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 0) * RadiansPerDegree) * CenterX);
+			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 0) * RadiansPerDegree) * CenterY);
+			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 180) * RadiansPerDegree) * CenterX);
+			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 180) * RadiansPerDegree) * CenterY);
 			gfDC.DrawLine(oCompassOutlinePen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
 			if (IsCompassVisible == true)
 			{
-				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 0) * PiRadians) * (CenterX - 5));
-				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 0) * PiRadians) * (CenterY - 5));
-				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 180) * PiRadians) * (CenterX - 5));
-				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 180) * PiRadians) * (CenterY - 5));
+				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 0) * RadiansPerDegree) * (CenterX - 5));
+				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 0) * RadiansPerDegree) * (CenterY - 5));
+				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 180) * RadiansPerDegree) * (CenterX - 5));
+				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 180) * RadiansPerDegree) * (CenterY - 5));
 				if (oCompassFont == null)
 					oCompassFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular);
 				DrawCenteredText(gfDC, "N", oCompassFont, oCompassBrush, (CenterX + fX), (CenterY + fY));
 				DrawCenteredText(gfDC, "S", oCompassFont, oCompassBrush, (CenterX + fEndX), (CenterY + fEndY));
 			}
 			//'East and west, ignore pass to North Bound
-			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 90) * PiRadians) * CenterX);
-			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 90) * PiRadians) * CenterY);
-			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 270) * PiRadians) * CenterX);
-			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 270) * PiRadians) * CenterY);
+			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 90) * RadiansPerDegree) * CenterX);
+			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 90) * RadiansPerDegree) * CenterY);
+			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 270) * RadiansPerDegree) * CenterX);
+			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 270) * RadiansPerDegree) * CenterY);
 			gfDC.DrawLine(oCompassOutlinePen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
 			if (IsCompassVisible == true)
 			{
-				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 90) * PiRadians) * (CenterX - 5));
-				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 90) * PiRadians) * (CenterY - 5));
-				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 270) * PiRadians) * (CenterX - 5));
-				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 270) * PiRadians) * (CenterY - 5));
+				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 90) * RadiansPerDegree) * (CenterX - 5));
+				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 90) * RadiansPerDegree) * (CenterY - 5));
+				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 270) * RadiansPerDegree) * (CenterX - 5));
+				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 270) * RadiansPerDegree) * (CenterY - 5));
 				DrawCenteredText(gfDC, "E", oCompassFont, oCompassBrush, (CenterX + fX), (CenterY + fY));
 				DrawCenteredText(gfDC, "W", oCompassFont, oCompassBrush, (CenterX + fEndX), (CenterY + fEndY));
 			}
 			//'NorthEast and southwest, ignore pass to North Bound
-			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 45) * PiRadians) * (CenterX - 0));
-			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 45) * PiRadians) * (CenterY - 0));
-			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 225) * PiRadians) * (CenterX - 0));
-			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 225) * PiRadians) * (CenterY - 0));
+			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 45) * RadiansPerDegree) * (CenterX - 0));
+			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 45) * RadiansPerDegree) * (CenterY - 0));
+			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 225) * RadiansPerDegree) * (CenterX - 0));
+			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 225) * RadiansPerDegree) * (CenterY - 0));
 			gfDC.DrawLine(oCompassOutlinePen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
 			if (IsCompassVisible == true)
 			{
-				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 45) * PiRadians) * (CenterX - 5));
-				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 45) * PiRadians) * (CenterY - 5));
-				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 225) * PiRadians) * (CenterX - 5));
-				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 225) * PiRadians) * (CenterY - 5));
+				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 45) * RadiansPerDegree) * (CenterX - 5));
+				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 45) * RadiansPerDegree) * (CenterY - 5));
+				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 225) * RadiansPerDegree) * (CenterX - 5));
+				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 225) * RadiansPerDegree) * (CenterY - 5));
 				DrawCenteredText(gfDC, "NE", oCompassFont, oCompassBrush, (CenterX + fX), (CenterY + fY));
 				DrawCenteredText(gfDC, "SW", oCompassFont, oCompassBrush, (CenterX + fEndX), (CenterY + fEndY));
 			}
 			//'SouthEast and northwest, ignore pass to North Bound
-			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 135) * PiRadians) * CenterX);
-			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 135) * PiRadians) * CenterY);
-			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 315) * PiRadians) * CenterX);
-			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 315) * PiRadians) * CenterY);
+			fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 135) * RadiansPerDegree) * CenterX);
+			fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 135) * RadiansPerDegree) * CenterY);
+			fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 315) * RadiansPerDegree) * CenterX);
+			fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 315) * RadiansPerDegree) * CenterY);
 			gfDC.DrawLine(oCompassOutlinePen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
 			if (IsCompassVisible == true)
 			{
-				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 135) * PiRadians) * (CenterX - 5));
-				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 135) * PiRadians) * (CenterY - 5));
-				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 315) * PiRadians) * (CenterX - 5));
-				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 315) * PiRadians) * (CenterY - 5));
+				fX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 135) * RadiansPerDegree) * (CenterX - 5));
+				fY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 135) * RadiansPerDegree) * (CenterY - 5));
+				fEndX = Convert.ToSingle(System.Math.Sin((fHeadingOffset - 315) * RadiansPerDegree) * (CenterX - 5));
+				fEndY = Convert.ToSingle(System.Math.Cos((fHeadingOffset - 315) * RadiansPerDegree) * (CenterY - 5));
 				DrawCenteredText(gfDC, "SE", oCompassFont, oCompassBrush, (CenterX + fX), (CenterY + fY));
 				DrawCenteredText(gfDC, "NW", oCompassFont, oCompassBrush, (CenterX + fEndX), (CenterY + fEndY));
 			}
@@ -922,14 +922,14 @@ namespace FenbeRex.Gps.Controls
 					break;
 			}
 
-			fX = Convert.ToSingle(System.Math.Sin(fTextHeadingOffset * PiRadians) * (CenterX - 10));
-			fY = Convert.ToSingle(System.Math.Cos(fTextHeadingOffset * PiRadians) * (CenterY - 10));
+			fX = Convert.ToSingle(System.Math.Sin(fTextHeadingOffset * RadiansPerDegree) * (CenterX - 10));
+			fY = Convert.ToSingle(System.Math.Cos(fTextHeadingOffset * RadiansPerDegree) * (CenterY - 10));
 			gfDC.DrawLine(oBearingArrowPen, (int)(CenterX), (int)(CenterY), (int)(CenterX + fX), (int)(CenterY + fY));
-			fEndX = Convert.ToSingle(System.Math.Sin((fTextHeadingOffset - 3) * PiRadians) * (CenterX - 20));
-			fEndY = Convert.ToSingle(System.Math.Cos((fTextHeadingOffset - 3) * PiRadians) * (CenterY - 20));
+			fEndX = Convert.ToSingle(System.Math.Sin((fTextHeadingOffset - 3) * RadiansPerDegree) * (CenterX - 20));
+			fEndY = Convert.ToSingle(System.Math.Cos((fTextHeadingOffset - 3) * RadiansPerDegree) * (CenterY - 20));
 			gfDC.DrawLine(oBearingArrowPen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
-			fEndX = Convert.ToSingle(System.Math.Sin((fTextHeadingOffset + 3) * PiRadians) * (CenterX - 20));
-			fEndY = Convert.ToSingle(System.Math.Cos((fTextHeadingOffset + 3) * PiRadians) * (CenterY - 20));
+			fEndX = Convert.ToSingle(System.Math.Sin((fTextHeadingOffset + 3) * RadiansPerDegree) * (CenterX - 20));
+			fEndY = Convert.ToSingle(System.Math.Cos((fTextHeadingOffset + 3) * RadiansPerDegree) * (CenterY - 20));
 			gfDC.DrawLine(oBearingArrowPen, (int)(CenterX + fX), (int)(CenterY + fY), (int)(CenterX + fEndX), (int)(CenterY + fEndY));
 
 			if (oReceiver.IsWaitingForData)
@@ -1023,22 +1023,22 @@ namespace FenbeRex.Gps.Controls
 			oReceiver = null;
 		}
 
-		private void CalculateSatellite(Satellite Satellite)
+		private void CalculateSatellite(Satellite satellite)
 		{
 			double fAngle = 0;
 			switch (Orientation)
 			{
 				case OrientationMode.NorthUp:
-					fAngle = Convert.ToSingle((180 - Satellite.Azimuth.DecimalDegrees) * PiRadians);
+					fAngle = Convert.ToSingle((180 - satellite.Azimuth.DecimalDegrees) * RadiansPerDegree);
 					break;
 				case OrientationMode.BearingUp:
-					fAngle = Convert.ToSingle(((180 + oBearing) - Satellite.Azimuth.DecimalDegrees) * PiRadians);
+					fAngle = Convert.ToSingle(((180 + oBearing) - satellite.Azimuth.DecimalDegrees) * RadiansPerDegree);
 					break;
 			}
 
-			double fRadius = Convert.ToSingle(90 - Satellite.Elevation.DecimalDegrees);
-			SatelliteX[Satellite.Index] = Convert.ToSingle(System.Math.Sin(fAngle) * fRadius * (CenterX / 90));
-			SatelliteY[Satellite.Index] = Convert.ToSingle(System.Math.Cos(fAngle) * fRadius * (CenterY / 90));
+			double fRadius = Convert.ToSingle(90 - satellite.Elevation.DecimalDegrees);
+			SatelliteX[satellite.Index] = Convert.ToSingle(System.Math.Sin(fAngle) * fRadius * (CenterX / 90));
+			SatelliteY[satellite.Index] = Convert.ToSingle(System.Math.Cos(fAngle) * fRadius * (CenterY / 90));
 		}
 
 		#region "Event Handlers"
