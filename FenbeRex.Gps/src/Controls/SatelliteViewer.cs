@@ -725,10 +725,10 @@ namespace FenbeRex.Gps.Controls
 		{
 			try
 			{
-				QuarterWidth = Convert.ToInt32(this.Width / 4);
-				HalfWidth = Convert.ToInt32((this.Width / 2) - 1);
-				QuarterHeight = Convert.ToInt32(this.Height / 4);
-				HalfHeight = Convert.ToInt32((this.Height / 2) - 1);
+				QuarterWidth = this.Width / 4;
+				HalfWidth = (this.Width / 2) - 1;
+				QuarterHeight = this.Height / 4;
+				HalfHeight = (this.Height / 2) - 1;
 				CenterX = Convert.ToSingle(this.Width / 2d);
 				CenterY = Convert.ToSingle(this.Height / 2d);
 				UpdateRegionShape();
