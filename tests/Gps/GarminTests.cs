@@ -15,12 +15,12 @@ namespace Tests.Gps
 	[Collection("Receiver")]
 	public class GarminTests : IDisposable
 	{
-		ReceiverTests mLine = new ReceiverTests();
+		ReceiverTests mHarness = new ReceiverTests();
 		string mWaypointFile;
 
 		public void Dispose()
 		{
-			mLine.Dispose();
+			mHarness.Dispose();
 			if (mWaypointFile != null)
 				File.Delete(mWaypointFile);
 		}
@@ -30,8 +30,8 @@ namespace Tests.Gps
 		{
 			mWaypointFile = Path.GetTempFileName();
 			File.WriteAllLines(mWaypointFile, waypoints);
-			mLine.StartDevice("--garmin-binary --waypoints \"" + mWaypointFile + "\" " + options);
-			Receiver receiver = mLine.StartReceiver("COM3");
+			mHarness.StartDevice("--garmin-binary --waypoints \"" + mWaypointFile + "\" " + options);
+			Receiver receiver = mHarness.StartReceiver("COM3");
 			ReceiverTests.WaitFor(() => receiver.Device.IsIdentified);
 			return receiver;
 		}
@@ -148,8 +148,8 @@ namespace Tests.Gps
 		{
 			List<Position> positions = new List<Position>();
 			FixMethod method = FixMethod.NoFix;
-			mLine.StartDevice("--garmin-binary --lat 52.5 --lon 13.4 --speed 60 --course 90");
-			Receiver receiver = mLine.StartReceiver("COM3");
+			mHarness.StartDevice("--garmin-binary --lat 52.5 --lon 13.4 --speed 60 --course 90");
+			Receiver receiver = mHarness.StartReceiver("COM3");
 			receiver.FixMethodChanged += (s, e) => method = e.FixMethod;
 			receiver.PositionReceived += (s, e) => { if (method == FixMethod.Fix3D) lock (positions) positions.Add(e.Position); };
 
@@ -166,8 +166,8 @@ namespace Tests.Gps
 			Position position = null;
 			DateTime time = DateTime.MinValue;
 			bool isStreaming = false;
-			mLine.StartDevice("--garmin-binary --lat -33.8568 --lon 151.2153");
-			Receiver receiver = mLine.StartReceiver("COM3");
+			mHarness.StartDevice("--garmin-binary --lat -33.8568 --lon 151.2153");
+			Receiver receiver = mHarness.StartReceiver("COM3");
 			receiver.FixMethodChanged += (s, e) => isStreaming = true;
 			receiver.PositionReceived += (s, e) => { if (!isStreaming && position == null) position = e.Position; };
 			receiver.UtcDateTimeChanged += (s, e) => time = e.DateTime;
@@ -190,15 +190,15 @@ namespace Tests.Gps
 
 			Assert.True(poweredOff);
 			Assert.False(receiver.Enabled);
-			Assert.True(mLine.mDevice.WaitForExit(5000));
-			Assert.Equal(0, mLine.mDevice.ExitCode);
+			Assert.True(mHarness.mDevice.WaitForExit(5000));
+			Assert.Equal(0, mHarness.mDevice.ExitCode);
 		}
 
 		[Fact]
 		public void ReportsTheSentencesOfTheTextProtocolAndLosesNone()
 		{
-			mLine.StartDevice("--garmin-text --lat 52.5 --lon 13.4 --speed 20 --course 90 --alt 120 --climb 1.5");
-			Receiver receiver = mLine.StartReceiver("COM3");
+			mHarness.StartDevice("--garmin-text --lat 52.5 --lon 13.4 --speed 20 --course 90 --alt 120 --climb 1.5");
+			Receiver receiver = mHarness.StartReceiver("COM3");
 			List<DateTime> times = new List<DateTime>();
 			Position position = null;
 			Distance altitude = new Distance();
