@@ -305,7 +305,7 @@ namespace FenbeRex.Gps {
                 byte[] original = packet;
                 if (packet == null) return value;
 
-                packet = new byte[(packet.Length - 1) + (value.Length) + 1];
+                packet = new byte[packet.Length + value.Length];
                 if (original != null) Array.Copy(original, 0, packet, 0, original.Length);
                 Array.Copy(value, 0, packet, packet.Length - value.Length, value.Length);
                 return packet;
@@ -318,7 +318,7 @@ namespace FenbeRex.Gps {
                 byte[] original = packet;
                 if (packet == null) return value;
 
-                packet = new byte[(packet.Length - 1) + (value.Length) + 1];
+                packet = new byte[packet.Length + value.Length];
                 if (original != null) Array.Copy(original, 0, packet, 0, original.Length);
                 Array.Copy(value, 0, packet, packet.Length - value.Length, value.Length);
                 return packet;
@@ -329,14 +329,9 @@ namespace FenbeRex.Gps {
                 return AddBytes(packet, extension);                                                     // append value
             }
 
-            private byte[] AddLong(byte[] packet, int value) {
-                byte[] extension = System.BitConverter.GetBytes(value);                                // value
-                return AddBytes(packet, extension);                                                    // append value
-            }
-
             private byte[] AddSemicircle(byte[] packet) {
-                byte[] extension = AddLong(packet, ToSemicircle(Latitude.DecimalDegrees));
-                extension = AddLong(extension, ToSemicircle(Longitude.DecimalDegrees));                // longitude
+                byte[] extension = AddLongWord(packet, ToSemicircle(Latitude.DecimalDegrees));
+                extension = AddLongWord(extension, ToSemicircle(Longitude.DecimalDegrees));            // longitude
                 return extension;
             }
 
@@ -383,7 +378,7 @@ namespace FenbeRex.Gps {
                 packet = AddFloat(packet, 0);                                                           // Proximity
                 packet = AddPaddedString(packet, this.State, 2);                                        // State
                 packet = AddPaddedString(packet, this.Country, 2);                                      // Country
-                packet = AddLong(packet, unchecked((int)UInt32.MaxValue));                              // Garmin private index
+                packet = AddLongWord(packet, unchecked((int)UInt32.MaxValue));                          // Garmin private index
                 packet = AddString(packet, this.Name);                                                  // User defined waypoint name
                 packet = AddString(packet, this.Description);                                           // Description
                 packet = AddString(packet, this.Facility);                                              // Facility
