@@ -36,8 +36,7 @@ namespace FenbeRex.Gps {
 		internal void SetAge(DateTime lastUpdateUtc, TimeSpan value) {
 			
 			// Calculate the time of the last update from its age.
-			DateTime newLastUpdate = lastUpdateUtc;
-			newLastUpdate = newLastUpdate.AddMilliseconds(-value.TotalMilliseconds);
+			DateTime newLastUpdate = lastUpdateUtc.AddMilliseconds(-value.TotalMilliseconds);
 			
 			if (pLastUpdateUtc.Equals(newLastUpdate))
 				return;
