@@ -125,9 +125,9 @@ namespace FenbeRex.Gps
 			pCurrentComPort = comPort;
 			pCurrentBaudRate = baudRate;
 
-			Thread reader = new Thread(new ThreadStart(ReadData));
+			Thread reader = new Thread(new ParameterizedThreadStart(ReadData));
 			reader.IsBackground = true;
-			reader.Start();
+			reader.Start(pReadStream);
 
 			if (Connected != null)
 				Connected(this, EventArgs.Empty);
@@ -168,9 +168,9 @@ namespace FenbeRex.Gps
 		/// Reads the port on a thread of its own and raises DataReceived with each block read.  When the
 		/// device goes away or a read fails, the port is closed (raising Disconnected) so that it can be opened again.
 		/// </summary>
-		private void ReadData()
+		private void ReadData(object readStream)
 		{
-			FileStream stream = pReadStream;
+			FileStream stream = (FileStream)readStream;
 			byte[] buffer = new byte[4096];
 			try
 			{

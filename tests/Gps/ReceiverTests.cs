@@ -222,6 +222,26 @@ namespace Tests.Gps
 		}
 
 		[Fact]
+		public void AReceiverStoppedRightAfterItStartsEndsItsReaderQuietly()
+		{
+			StartDevice("");
+			Exception crash = null;
+			UnhandledExceptionEventHandler handler = (s, e) => crash = (Exception)e.ExceptionObject;
+			AppDomain.CurrentDomain.UnhandledException += handler;
+			try
+			{
+				for (int i = 0; i < 20; i++)
+					StartReceiver("COM3").Dispose();
+				Thread.Sleep(500);
+			}
+			finally
+			{
+				AppDomain.CurrentDomain.UnhandledException -= handler;
+			}
+			Assert.Null(crash);
+		}
+
+		[Fact]
 		public void TheTrialDialogOnFirstUseGoesOnWithContinueAndRefusesWithCancel()
 		{
 			StartDevice("");
